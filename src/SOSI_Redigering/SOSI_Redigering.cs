@@ -20,6 +20,7 @@ namespace SOSI_Redigering
         private KOFImport kof;              //objekt for import av KOF-filer
         private SOSIEksport lagre;          //objekt for eksport av SOSI-filer linje for linje
         private XMLTerreng xml;             //objekt for import av LandXML-terrengmodell
+        private XMLImport xmlImport;        //objekt for import av punkt og linjer fra LandXML-filer
         private GeometriBeregninger beregn; //objekt for en del geometriberegninger
         private bool tegnAktiv;             //midlertidig variable for gjeldende redigeringsoperasjon
         private int midlAntall;             //teller for hvor mange punkt som er lagt i punkt-array
@@ -742,7 +743,7 @@ namespace SOSI_Redigering
         {
             String filNavn; //lagring av navn
             OpenFileDialog filvelger = new OpenFileDialog();
-            filvelger.Filter = "SOSI|*.sos|KOF|*.kof"; //filter for å sikre at bare .sos og .kof leses
+            filvelger.Filter = "SOSI|*.sos|KOF|*.kof|LandXML|*.xml"; //filter for å sikre at bare .sos, .kof og .xml leses
             if (filvelger.ShowDialog() == DialogResult.OK)
             {
                 filNavn = filvelger.FileName;
@@ -763,6 +764,13 @@ namespace SOSI_Redigering
                     //asynkron kode som leser inn kof-filen og samtidig oppdaterer progress bar
                     await Task.Run(() => kof.Les(filNavn, fremdrift));
                     Database.objTeller = kof.objTeller; //kommentar samme som foregående
+                }
+                else if (filType == "xml")
+                {
+                    xmlImport = new XMLImport();  //instans av xml-objekt
+                    //asynkron kode som leser inn xml-filen og samtidig oppdaterer progress bar
+                    await Task.Run(() => xmlImport.Les(filNavn, fremdrift));
+                    Database.objTeller = xmlImport.objTeller; //kommentar samme som foregående
                 }
                 Tegneflate.Invalidate(); //tegnflaten oppdateres
                 FremdriftIndikator.Value = 0; //progress bar tilbakestilles

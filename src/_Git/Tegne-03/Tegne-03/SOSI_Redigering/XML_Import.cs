@@ -144,6 +144,7 @@ namespace SOSI_Redigering
                                         Database.GeomObj[objTeller].Coord[j, 1] = coord[j, 1];
                                         Database.GeomObj[objTeller].Coord[j, 2] = coord[j, 2];
                                     }
+                                    beregn.LagreLinjeMaks(objTeller);
                                     objTeller++;
                                 }
                             }
