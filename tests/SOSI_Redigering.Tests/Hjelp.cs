@@ -90,6 +90,20 @@ namespace SOSI_Redigering
             Kall(kontroll, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
         }
 
+        /// <summary>Venter til betingelsen er oppfylt, for arbeid som fullføres på en annen tråd.</summary>
+        public static void VentPå(Func<bool> betingelse)
+        {
+            DateTime stopp = DateTime.Now.AddSeconds(30);
+            while (!betingelse())
+            {
+                if (DateTime.Now > stopp)
+                {
+                    throw new TimeoutException("Betingelsen ble ikke oppfylt");
+                }
+                Thread.Sleep(50);
+            }
+        }
+
         /// <summary>Venter til et skjema med tittelen er åpent og synlig.</summary>
         public static Form VentPåSkjema(Func<Form, bool> passer, string hva)
         {
@@ -124,7 +138,7 @@ namespace SOSI_Redigering
         /// <summary>Kjører koden på skjemaets egen tråd uten å vente, så den kan åpne en ny modal dialog.</summary>
         public static void Svar(string tittel, Action<Form> kode)
         {
-            Form f = VentPåSkjema(x => x.Text == tittel, tittel);
+            Form f = VentPåSkjema(x => x.Text == tittel && Form.ActiveForm == x, tittel); //brukeren svarer i den aktive dialogen
             f.BeginInvoke(new Action(() => kode(f)));
         }
 

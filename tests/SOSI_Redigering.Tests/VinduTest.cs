@@ -166,19 +166,18 @@ namespace SOSI_Redigering
         }
 
         /// <summary>Tegner kartet slik Paint gjør det, inn i et hvitt bilde.</summary>
-        protected Bitmap Tegn()
+        protected Bitmap Tegn() => Hjelp.Ui(TegnPåUiTråden);
+
+        protected Bitmap TegnPåUiTråden()
         {
-            return Hjelp.Ui(() =>
+            Control kart = Kontroll<Control>("Tegneflate");
+            var bilde = new Bitmap(kart.Width, kart.Height);
+            using (Graphics g = Graphics.FromImage(bilde))
             {
-                Control kart = Kontroll<Control>("Tegneflate");
-                var bilde = new Bitmap(kart.Width, kart.Height);
-                using (Graphics g = Graphics.FromImage(bilde))
-                {
-                    g.Clear(Color.White);
-                    Hjelp.Kall(kart, "OnPaint", new PaintEventArgs(g, new Rectangle(0, 0, kart.Width, kart.Height)));
-                }
-                return bilde;
-            });
+                g.Clear(Color.White);
+                Hjelp.Kall(kart, "OnPaint", new PaintEventArgs(g, new Rectangle(0, 0, kart.Width, kart.Height)));
+            }
+            return bilde;
         }
 
         /// <summary>Antall piksler i et område som ikke er hvite.</summary>
