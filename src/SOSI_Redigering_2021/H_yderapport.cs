@@ -27,7 +27,7 @@ namespace SOSI_Redigering
         {
             SkrivRapport(egsValgt);
 
-            Form.ActiveForm.Close();
+            Close(); //ActiveForm er tom rett etter at lagringsdialogen er lukket
         }
 
         private void SettStartverdier()
