@@ -94,6 +94,16 @@ namespace SOSI_Redigering
             Assert.Null(Obj(9).Type); //en flate som viser til et ukjent objekt forkastes
         }
 
+        private static double[] UTM33TilUTM32(double n, double ø)
+        {
+            var inn = new KoordinatTransformasjoner();
+            var ut = new KoordinatTransformasjoner();
+            inn.ParamUTMTilGeodetisk("UTM33");
+            ut.ParamGeodetiskTilUTM("UTM32");
+            double[] geo = inn.UTMTilGeodetisk(n, ø);
+            return ut.GeodetiskTilUTM(geo[0], geo[1]);
+        }
+
         [Fact]
         public void Åpne_fil_i_annet_koordinatsystem_transformeres_etter_ja()
         {
@@ -104,12 +114,7 @@ namespace SOSI_Redigering
             Assert.Equal(0, Database.objTeller);
 
             Åpne(fil, () => Hjelp.SvarMelding("Yes"));
-            var inn = new KoordinatTransformasjoner();
-            var ut = new KoordinatTransformasjoner();
-            inn.ParamUTMTilGeodetisk("UTM33");
-            ut.ParamGeodetiskTilUTM("UTM32");
-            double[] geo = inn.UTMTilGeodetisk(6700000, 300000);
-            double[] nø = ut.GeodetiskTilUTM(geo[0], geo[1]);
+            double[] nø = UTM33TilUTM32(6700000, 300000);
             Assert.Equal(1, Database.objTeller);
             Assert.Equal(nø[0], (double)Obj(0).Coord[0, 0], 3);
             Assert.Equal(nø[1], (double)Obj(0).Coord[0, 1], 3);
@@ -156,12 +161,7 @@ namespace SOSI_Redigering
                 ((ListBox)f.Controls["CRSListe"]).SelectedItem = "UTM33";
                 Hjelp.Klikk(f.Controls["OKKnapp"]);
             }));
-            var inn = new KoordinatTransformasjoner();
-            var ut = new KoordinatTransformasjoner();
-            inn.ParamUTMTilGeodetisk("UTM33");
-            ut.ParamGeodetiskTilUTM("UTM32");
-            double[] geo = inn.UTMTilGeodetisk(6701000, 296500);
-            double[] nø = ut.GeodetiskTilUTM(geo[0], geo[1]);
+            double[] nø = UTM33TilUTM32(6701000, 296500);
             Assert.Equal(12, Database.objTeller);
             Assert.Equal(nø[0], (double)Obj(6).Coord[0, 0], 3);
             Assert.Equal(nø[1], (double)Obj(6).Coord[0, 1], 3);
