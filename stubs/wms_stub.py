@@ -1,11 +1,11 @@
 #!/usr/bin/env python3
-# Stand-in for Kartverket's WMS (openwms.statkart.no), which cannot be reached here.
-# A plain map renderer for GetMap only: it draws a PNG of exactly WIDTH x HEIGHT,
-# a pale ground with grid lines at round coordinates inside the requested BBOX.
-# It is not the real map. Start it, then the program with http_proxy pointing at it:
+# Stand-in for Kartverkets WMS (openwms.statkart.no), som ikke kan nås herfra.
+# En enkel kartserver for bare GetMap: den tegner en PNG på nøyaktig WIDTH x HEIGHT,
+# en lys bakgrunn med rutenett på runde koordinater innenfor BBOX fra forespørselen.
+# Det er ikke det ekte kartet. Start den, og programmet med http_proxy pekt på den:
 #   python3 stubs/wms_stub.py 8089 &
 #   http_proxy=http://127.0.0.1:8089 mono src/bin/Debug/net48/SOSI_Redigering.exe
-# Port 0 picks a free port; the port in use is printed on the first line.
+# Port 0 velger en ledig port; porten i bruk skrives på første linje.
 import math, struct, sys, zlib
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 from urllib.parse import urlsplit, parse_qs
@@ -55,14 +55,14 @@ class WMS(BaseHTTPRequestHandler):
     def do_GET(self):
         q = {k.upper(): v[0] for k, v in parse_qs(urlsplit(self.path).query).items()}
         if q.get("REQUEST", "").lower() != "getmap":
-            return self.feil(400, "OperationNotSupported: only REQUEST=GetMap is served")
+            return self.feil(400, "OperationNotSupported: bare REQUEST=GetMap besvares")
         try:
             bredde, hoyde = int(float(q["WIDTH"])), int(float(q["HEIGHT"]))
             minx, miny, maxx, maxy = (float(t) for t in q["BBOX"].split(","))
         except (KeyError, ValueError):
-            return self.feil(400, "MissingParameterValue: WIDTH, HEIGHT and BBOX are needed")
+            return self.feil(400, "MissingParameterValue: WIDTH, HEIGHT og BBOX trengs")
         if not (0 < bredde <= 8000 and 0 < hoyde <= 8000 and minx < maxx and miny < maxy):
-            return self.feil(400, "InvalidParameterValue: WIDTH, HEIGHT or BBOX")
+            return self.feil(400, "InvalidParameterValue: WIDTH, HEIGHT eller BBOX")
         data = kart(bredde, hoyde, minx, miny, maxx, maxy)
         self.send_response(200)
         self.send_header("Content-Type", "image/png")
