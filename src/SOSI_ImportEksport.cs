@@ -367,7 +367,7 @@ namespace SOSI_Redigering
                         else
                         {
                             melding = "Filen har et ukjent tegnsett (\"" + linjeAr[1] + "\"), prøver å lese filen med ISO8859-1";
-                            Application.OpenForms[0].Invoke(new Action(() => //hovedvinduet; ActiveForm er tom til vinduet har fått fokus tilbake etter fildialogen
+                            Application.OpenForms[0].Invoke(new Action(() => //hovedvinduet: ActiveForm kan være tom rett etter fildialogen
                             {
                                 MessageBox.Show(melding);
                             }));
@@ -487,7 +487,7 @@ namespace SOSI_Redigering
         }
         private bool Fortsette(string melding)
         {
-            Application.OpenForms[0].Invoke(new Action(() => //hovedvinduet; ActiveForm er tom til vinduet har fått fokus tilbake etter fildialogen
+            Application.OpenForms[0].Invoke(new Action(() => //hovedvinduet: ActiveForm kan være tom rett etter fildialogen
             {
                 brukerValg = MessageBox.Show(melding, "Advarsel", MessageBoxButtons.YesNo);
             }));

@@ -21,6 +21,8 @@ namespace SOSI_Redigering
 
         static Hjelp()
         {
+            //Monos X-inndatametode er ikke trådsikker, og programmet lager dialoger på flere tråder
+            Environment.SetEnvironmentVariable("MONO_WINFORMS_XIM_STYLE", "disabled");
             var klar = new ManualResetEventSlim();
             SynchronizationContext kontekst = null;
             var tråd = new Thread(() =>

@@ -68,6 +68,9 @@ namespace SOSI_Redigering
                 File.ReadAllLines(csv, Encoding.GetEncoding("ISO-8859-1")));
         }
 
+        /// <summary>Venter til dialogtråden er ferdig og klikket har skjult fremdriften igjen.</summary>
+        private void VentPåFremdrift() => Hjelp.VentPå(() => !Kontroll<ProgressBar>("FremdriftIndikator").Visible);
+
         [Fact]
         public void Høyder_fra_terrengmodell_med_offset_og_egenskap_ganger_faktor()
         {
@@ -84,7 +87,7 @@ namespace SOSI_Redigering
             Hjelp.VelgFil("Open", xml);
             Hjelp.Vent(klikk);
             Hjelp.Svar("Høyde Fra Terreng", f => Hjelp.Klikk(f.Controls["TerrHøydeKnapp"]));
-            Hjelp.VentPå(() => !Application.OpenForms.Cast<Form>().Any(f => f.Text == "Høyde Fra Terreng" && f.Visible));
+            VentPåFremdrift();
             Assert.Equal(new double?[] { 10, null, null, 40 }, Høyder(7)); //bare utvalget, en flate uten ukjente høyder i punkt eller linjer
 
             Assert.True(Tegnet(Tegn(), Rundt(Piksel(6700600, 297400), 2), c => c.R > 200 && c.G < 50) > 0); //trekantene tegnes røde
@@ -99,7 +102,7 @@ namespace SOSI_Redigering
                 f.Controls["faktorTekst"].Text = "0.5";
                 Hjelp.Klikk(f.Controls["TerrHøydeKnapp"]);
             });
-            Hjelp.VentPå(() => Obj(7).Coord[1, 2] != null);
+            VentPåFremdrift();
             Assert.Equal(new double?[] { 10, 107.5, 107.5, 40 }, Høyder(7)); //100 + 0,02 * 200 + 1,5 + 4 * 0,5
             Assert.Equal(new[] { "Orginal", "Offset", "Offset", "Orginal" }, Obj(7).koordMerknad);
             Assert.Equal(new double?[] { 25 }, Høyder(4));
