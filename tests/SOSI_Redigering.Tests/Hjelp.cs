@@ -106,19 +106,17 @@ namespace SOSI_Redigering
             }
         }
 
-        /// <summary>Venter til et skjema med tittelen er åpent og synlig.</summary>
+        /// <summary>Venter til et skjema som passer er åpent og synlig.</summary>
         public static Form VentPåSkjema(Func<Form, bool> passer, string hva)
         {
             DateTime stopp = DateTime.Now.AddSeconds(30);
             while (DateTime.Now < stopp)
             {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                //leses på UI-tråden: Form.ActiveForm spør X-serveren, og Xlib tåler ikke kall fra testtråden samtidig
+                Form funnet = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.IsHandleCreated && !f.IsDisposed && f.Visible && passer(f)));
+                if (funnet != null)
                 {
-                    //leser uten Invoke: et skjema fra en avsluttet dialogtråd svarer aldri på Invoke
-                    if (f.IsHandleCreated && !f.IsDisposed && f.Visible && passer(f))
-                    {
-                        return f;
-                    }
+                    return funnet;
                 }
                 Thread.Sleep(50);
             }
@@ -128,12 +126,9 @@ namespace SOSI_Redigering
         /// <summary>Lukker dialoger som en feilet test har latt stå åpne, så neste test får et aktivt vindu.</summary>
         public static void LukkDialoger(Form unntatt)
         {
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+            foreach (Form f in Ui(() => Application.OpenForms.Cast<Form>().Where(f => f != unntatt && f.IsHandleCreated && !f.IsDisposed && f.Visible).ToArray()))
             {
-                if (f != unntatt && f.IsHandleCreated && !f.IsDisposed && f.Visible)
-                {
-                    f.BeginInvoke(new Action(f.Close));
-                }
+                f.BeginInvoke(new Action(f.Close));
             }
         }
 
