@@ -117,6 +117,7 @@ namespace SOSI_Redigering
         {
             InitializeComponent();  //grafisk grensesnitt-initielle komponenter
             Tegneflate.MouseWheel += new MouseEventHandler(Tegneflate_MouseWheel); //kobling for zooming med musehjulet
+            Tegneflate.MouseEnter += (avsender, arg) => Tegneflate.Focus(); //kartet tar fokus så musehjulet når det (Mono sender hjulet til kontrollen med fokus)
             SetStartVerdier();      //initiere verdier i objektet
         }
 
@@ -1253,6 +1254,7 @@ namespace SOSI_Redigering
                 KlargjørTabeller(); //tabellene oppdateres
                 FyllEgsTabell();
                 FyllKoordTabell();
+                Tegneflate.Invalidate(); //tegneflaten oppdateres
             }
             catch
             {
@@ -1274,6 +1276,7 @@ namespace SOSI_Redigering
             KlargjørTabeller(); //tabellene oppdateres
             FyllEgsTabell();
             FyllKoordTabell();
+            Tegneflate.Invalidate(); //tegneflaten oppdateres
         }
         
         /// <summary>
@@ -1418,6 +1421,7 @@ namespace SOSI_Redigering
             KlargjørTabeller(); //tabellene oppdateres
             FyllEgsTabell();
             FyllKoordTabell();
+            Tegneflate.Invalidate(); //tegneflaten oppdateres
         }
         #endregion
 

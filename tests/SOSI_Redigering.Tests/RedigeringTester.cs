@@ -186,6 +186,9 @@ namespace SOSI_Redigering
             Assert.Equal(new[] { 4 }, EgsUtvalg("HØYDE % 5 == 2"));
             Assert.Equal(new[] { 0, 1 }, EgsUtvalg("OBJTYPE == Grense && _Geometri == KURVE"));
             Assert.Equal(new[] { 4, 7 }, EgsUtvalg("OBJTYPE == Mast || OBJTYPE == Vegkant"));
+            Assert.Equal(new[] { 4 }, EgsUtvalg("OBJTYPE == Finnes || OBJTYPE == Mast")); //første del finner ingenting
+            Assert.Equal(new[] { 4 }, EgsUtvalg("OBJTYPE == Mast || OBJTYPE == Finnes"));
+            Assert.Equal(new[] { -1 }, EgsUtvalg("OBJTYPE == Finnes && OBJTYPE == Mast"));
             Assert.Equal(new[] { 3 }, EgsUtvalg("_Geometri == FLATE"));
             Assert.Equal("1 av 1", Kontroll<Label>("utvTekst").Text);
 
@@ -203,9 +206,11 @@ namespace SOSI_Redigering
         public void Inverter_og_tøm_utvalget()
         {
             ÅpneTestfil();
+            KartKlikk(6700800, 297550);
+            Klikk("SlettObjekt"); //buen slettes, og skal ikke med i det inverterte utvalget
             KartKlikk(6700700, 296300);
             Klikk("InvUtvalgKnapp");
-            Assert.Equal(new[] { 0, 1, 2, 3, 5, 6 }, Utvalg);
+            Assert.Equal(new[] { 0, 1, 2, 3, 5 }, Utvalg);
             Assert.Equal(0, ValgtObj);
             Klikk("TømUtvalgKnapp");
             Assert.Equal(-1, ValgtObj);

@@ -117,6 +117,9 @@ namespace SOSI_Redigering
             void Hjul(int delta) => Hjelp.Ui(() => Hjelp.Kall(Kontroll<Control>("Tegneflate"), "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, peker.X, peker.Y, delta)));
             var før = Under();
             double utstrekning = GrafiskeObjekter.østl - GrafiskeObjekter.vestl;
+            Control kart = Kontroll<Control>("Tegneflate");
+            Hjelp.Ui(() => Hjelp.Kall(kart, "OnMouseEnter", EventArgs.Empty));
+            Assert.True(Hjelp.Ui(() => kart.Focused)); //under Mono går hjulet bare til kontrollen med fokus
 
             Hjul(120);
             Assert.Equal(utstrekning / 2, GrafiskeObjekter.østl - GrafiskeObjekter.vestl, 6);

@@ -866,6 +866,8 @@ namespace SOSI_Redigering
         }
         public int[] EgsUtvalg(int[] tidlUtvalg, string kriterie)
         {
+            if (tidlUtvalg[0] == -1) //tidligere utvalg er tomt, da blir også dette tomt
+                return tidlUtvalg;
             int[] gjeldendeUtvalg = new int[tidlUtvalg.Length];
             gjeldendeUtvalg[0] = -1;
             string[] delStreng = Regex.Split(kriterie, @"\s+");
@@ -1070,10 +1072,15 @@ namespace SOSI_Redigering
                 {
                     List<int> ikkeMed = new List<int>();
                     int[] utvTemp = EgsUtvalg(delStrengEn[k + 1]);
+                    if (utvalg[0] == -1) //første del fant ingenting, utvalget blir andre dels
+                    {
+                        utvalg = utvTemp;
+                        continue;
+                    }
                     int i = 0;
                     for (; i < utvTemp.Length; i++)
                     {
-                        if (Array.IndexOf(utvalg, utvTemp[i]) == -1)
+                        if (utvTemp[i] != -1 && Array.IndexOf(utvalg, utvTemp[i]) == -1)
                         {
                             ikkeMed.Add(utvTemp[i]);
                         }
@@ -1255,7 +1262,7 @@ namespace SOSI_Redigering
             for (int i = 0; i < Database.objTeller; i++)
             {
 
-                if (Array.IndexOf(gammeltUtvalg, i) == -1)
+                if (Database.GeomObj[i].Type != null && Array.IndexOf(gammeltUtvalg, i) == -1) //slettede objekter tas ikke med
                 {
                     temp[objTeller] = i;
                     objTeller++;
