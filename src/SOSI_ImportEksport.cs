@@ -194,12 +194,8 @@ namespace SOSI_Redigering
                         egsAr[egsTeller, 0] = linjeAr[0].Trim('.');
                         if (linjeAr.Length > 2)
                         {
-                            //Hvis egenskapen inneholder mellomrom i stringen
-                            string tekst = string.Empty;
-                            for (int i = 1; i < linjeAr.Length; i++)
-                            {
-                                tekst += (linjeAr[i] + " ");
-                            }
+                            //Hvis egenskapen inneholder mellomrom i stringen, tas resten av linjen med som den står
+                            string tekst = linje.Substring(linjeAr[0].Length).Trim();
                             egsAr[egsTeller, 1] = tekst.Replace("\"", "");
                         }
                         else
@@ -377,6 +373,7 @@ namespace SOSI_Redigering
                     }
                 }
             }
+            fil.Close();
 
             //Leser vertikalt datum, koordinatsystem, versjon, sosinivå, enhet og origo
             fil = new StreamReader(filnavn, Encoding.GetEncoding(tegns));
@@ -532,6 +529,7 @@ namespace SOSI_Redigering
                         progresjon.Report(0.20 * (str.Position / filLengde));
 
                         maksKoordinater = Math.Max(maksKoordinater, tellKoord);
+                        maksEgenskaper = Math.Max(maksEgenskaper, tellEgs);
                         tellKoord = 0;
                     }
                     else

@@ -226,6 +226,7 @@ namespace SOSI_Redigering
                         e.Graphics.DrawLines(skrivTer, midlSkriv);
                     }
                 }
+                skrivTer.Dispose();
             }
             
             if (Database.sosiNivå >= 4 && visFlater) //om SOSI-nivå er 4 eller 5 og det er satt på visning av flater
@@ -272,6 +273,7 @@ namespace SOSI_Redigering
                 GraphicsPath pillyFlate = new GraphicsPath();
                 pillyFlate.AddLines(midlSkriv); //lager linjer
                 e.Graphics.FillPath(midlKostFlate, pillyFlate); //fyller linjene i valgt farge
+                pillyFlate.Dispose();
             }
             else if (midlAntall > 0)
             {
@@ -290,7 +292,8 @@ namespace SOSI_Redigering
                 midlY = Convert.ToInt32(((GrafiskeObjekter.nordl - celleN) / (GrafiskeObjekter.nordl - GrafiskeObjekter.sørl)) * Tegneflate.Height);
                 midlX = Convert.ToInt32(((celleØ - GrafiskeObjekter.vestl) / (GrafiskeObjekter.østl - GrafiskeObjekter.vestl)) * Tegneflate.Width);
                 Rectangle punktRektangel = new Rectangle(midlX - 10, midlY - 10, 20, 20);
-                e.Graphics.DrawArc(new Pen(Color.Blue, 3), punktRektangel, 0, 360);
+                using (Pen markør = new Pen(Color.Blue, 3))
+                    e.Graphics.DrawArc(markør, punktRektangel, 0, 360);
             }
             //midlertidig markering av punktet som snaps på
             if (snapAktiv && pnt != null)
@@ -298,7 +301,8 @@ namespace SOSI_Redigering
                 midlY = Convert.ToInt32(((GrafiskeObjekter.nordl - (double)pnt[0]) / (GrafiskeObjekter.nordl - GrafiskeObjekter.sørl)) * Tegneflate.Height);
                 midlX = Convert.ToInt32((((double)pnt[1] - GrafiskeObjekter.vestl) / (GrafiskeObjekter.østl - GrafiskeObjekter.vestl)) * Tegneflate.Width);
                 Rectangle punktRektangel = new Rectangle(midlX - 5, midlY - 5, 10, 10);
-                e.Graphics.DrawRectangle(new Pen(Color.Green, 3), punktRektangel);
+                using (Pen markør = new Pen(Color.Green, 3))
+                    e.Graphics.DrawRectangle(markør, punktRektangel);
             }
             celleN = 0;
         }
@@ -1181,7 +1185,7 @@ namespace SOSI_Redigering
         /// <param name="e">Posisjon for klikket i tabellen.</param>
         private void CoordGridCellKlikk(object sender, DataGridViewCellMouseEventArgs e)
         {
-            if ((KoordGrid.Rows[e.RowIndex].Cells[0].Value != null && KoordGrid.Rows[e.RowIndex].Cells[0].Value != System.DBNull.Value && beregn.ErTall(KoordGrid.Rows[e.RowIndex].Cells[0].Value.ToString())))
+            if (e.RowIndex >= 0 && (KoordGrid.Rows[e.RowIndex].Cells[0].Value != null && KoordGrid.Rows[e.RowIndex].Cells[0].Value != System.DBNull.Value && beregn.ErTall(KoordGrid.Rows[e.RowIndex].Cells[0].Value.ToString())))
             { //om raden har en gyldig verdi for N
                 celleN = Convert.ToDouble(KoordGrid.Rows[e.RowIndex].Cells[0].Value.ToString().Replace(',', '.'), ci); //verdien settes i temporær variabel
                 if (KoordGrid.Rows[e.RowIndex].Cells[1].Value != null && KoordGrid.Rows[e.RowIndex].Cells[1].Value != System.DBNull.Value && beregn.ErTall(KoordGrid.Rows[e.RowIndex].Cells[1].Value.ToString())) //sjekke det samme for øst-koordinat
@@ -1356,19 +1360,17 @@ namespace SOSI_Redigering
             fremdrift.ProgressChanged += Fremdrift_ProgressChanged; //kobling til metode for progress bar
             try
             {
-                await Task.Run(() =>
+                //dialogen vises modalt fra hovedvinduets tråd
+                HøydeFraTerreng hTer;
+                if (valgtObj == -1) //om ingen objekt er valgt, behandles alle objekt
                 {
-                    HøydeFraTerreng hTer;
-                    if (valgtObj == -1) //om ingen objekt er valgt, behandles alle objekt
-                    {
-                        hTer = new HøydeFraTerreng(fremdrift);
-                    }
-                    else //ellers bare objektene i utvalget
-                    {
-                        hTer = new HøydeFraTerreng(valgtObjAr, fremdrift);
-                    }
-                    hTer.ShowDialog();
-                });
+                    hTer = new HøydeFraTerreng(fremdrift);
+                }
+                else //ellers bare objektene i utvalget
+                {
+                    hTer = new HøydeFraTerreng(valgtObjAr, fremdrift);
+                }
+                hTer.ShowDialog(this);
             }
             catch (Exception en)
             {

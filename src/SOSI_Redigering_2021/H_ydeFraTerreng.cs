@@ -94,7 +94,7 @@ namespace SOSI_Redigering
             else
                 SjekkObjekter(valgteObjekter);
 
-            Form.ActiveForm.Close();
+            Close(); //dette skjemaet, ikke det som tilfeldigvis er aktivt
         }
 
         private void SjekkObjekter()
@@ -174,7 +174,7 @@ namespace SOSI_Redigering
             int i, j;
             for (i = 0; i < Database.objTeller; i++)
             {
-                if (t == 1000) //For stor til ComboBox
+                if (t >= 1000) //For stor til ComboBox
                     break;
 
                 if (Database.GeomObj[i].Egs != null)
@@ -211,7 +211,7 @@ namespace SOSI_Redigering
             int i, j;
             for (i = 0; i < obj.Length; i++)
             {
-                if (t == 1000) //For stor til ComboBox
+                if (t >= 1000) //For stor til ComboBox
                     break;
 
                 if (Database.GeomObj[obj[i]].Egs != null)

@@ -39,7 +39,7 @@ namespace SOSI_Redigering
             int i, j;
             for (i = 0; i < Database.objTeller; i++)
             {
-                if (t == 1000) //For stor til ComboBox
+                if (t >= 1000) //For stor til ComboBox
                     break;
 
                 if (Database.GeomObj[i].Egs != null)
@@ -131,6 +131,11 @@ namespace SOSI_Redigering
                                 IngenHøyde.Add(0);
                                 MedHøyde.Add(1);
                             }
+                            else //verdien får sin rad også når høydesjekken verken er Mangler eller Komplett
+                            {
+                                IngenHøyde.Add(0);
+                                MedHøyde.Add(0);
+                            }
                         }
                         else
                         {
@@ -156,6 +161,11 @@ namespace SOSI_Redigering
                                 IngenHøyde.Add(0);
                                 MedHøyde.Add(1);
                             }
+                            else //verdien får sin rad også når høydesjekken verken er Mangler eller Komplett
+                            {
+                                IngenHøyde.Add(0);
+                                MedHøyde.Add(0);
+                            }
                         }
                         else
                         {
@@ -177,14 +187,16 @@ namespace SOSI_Redigering
                     Stream filstrøm;
                     if ((filstrøm = rapport.OpenFile()) != null)
                     {
-                        StreamWriter fil = new StreamWriter(filstrøm, Encoding.GetEncoding(Database.tegnsett));
-                        fil.WriteLine(valgtEgs + ";Har høyde;Mangler høyde");
-                        for(int i=0; i<EgsVerdier.Count; i++)
+                        using (StreamWriter fil = new StreamWriter(filstrøm, Encoding.GetEncoding(Database.tegnsett)))
                         {
-                            fil.WriteLine(EgsVerdier[i] + ";" + MedHøyde[i] + ";" + IngenHøyde[i]);
+                            fil.WriteLine(valgtEgs + ";Har høyde;Mangler høyde");
+                            for(int i=0; i<EgsVerdier.Count; i++)
+                            {
+                                fil.WriteLine(EgsVerdier[i] + ";" + MedHøyde[i] + ";" + IngenHøyde[i]);
+                            }
+                            fil.Flush();
+                            fil.Close();
                         }
-                        fil.Flush();
-                        fil.Close();
                     }
                 }
             }

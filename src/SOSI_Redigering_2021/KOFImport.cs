@@ -68,7 +68,7 @@ namespace SOSI_Redigering
             lin = false;
             while ((linje = fil.ReadLine()) != null)
             {
-                if (linje.Substring(0, 1) != "-")
+                if (linje.Length > 2 && linje.Substring(0, 1) != "-") //tomme og korte linjer hoppes over
                 {
                     kol1 = linje.Substring(1, 2);
                     if (kol1 == "05") //Punkt i kote
@@ -76,7 +76,7 @@ namespace SOSI_Redigering
                         pAnt++;
                         if (lin)
                             lPÖkn++;
-                        progresjon.Report(0.4 + 0.6 * (strøm.Position / totalMängd));
+                        progresjon.Report(0.4 * (strøm.Position / totalMängd));
                     }
                     else if (kol1 == "09")
                     {
@@ -95,6 +95,7 @@ namespace SOSI_Redigering
                     }
                 }
             }
+            fil.Close();
         }
 
         private void SkrivTilDB()
@@ -111,7 +112,7 @@ namespace SOSI_Redigering
 
             while ((linje = fil.ReadLine()) != null)
             {
-                if (linje.Substring(0, 1) != "-")
+                if (linje.Length > 2 && linje.Substring(0, 1) != "-") //tomme og korte linjer hoppes over
                 {
                     kol1 = linje.Substring(1, 2);
                     if (kol1 == "05") //Punkt i kote
@@ -140,16 +141,18 @@ namespace SOSI_Redigering
                             i = 0;
                             LinjeInfo();
                         }
-                        else if (stl == "99" && i > 1)
+                        else if (stl == "99")
                         {
                             lin = false;
-                            LeggTilLinje();
+                            if (i > 1) //et segment med færre enn to punkt blir ingen linje
+                                LeggTilLinje();
                             lKode = "Kode";
                             lEgs = 0;
                         }
                     }
                 }
             }
+            fil.Close();
         }
 
         private void SjekkCRS()

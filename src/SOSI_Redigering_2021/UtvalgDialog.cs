@@ -118,7 +118,7 @@ namespace SOSI_Redigering
 			testVerdier = new string[Database.objTeller + 1000];
 			for (i=0; i<Database.objTeller; i++)
 			{
-				if (t == 1000)
+				if (t >= 1000)
 				{
 					break;
 				}

@@ -44,7 +44,7 @@ namespace SOSI_Redigering
 10000 5000 1234
 .KURVE 2:
 ..OBJTYPE Gjerde
-..NAVN Nytt gjerde
+..NAVN ""Nytt  gjerde""
 ..NØH
 10000 6000 100
 12000 6000
@@ -66,7 +66,7 @@ namespace SOSI_Redigering
             Assert.Equal(296500, (double)Obj(0).Coord[0, 1], 6);
             Assert.Equal(123.4, (double)Obj(0).Coord[0, 2], 6);
             Assert.Equal("Kum", Egs(0, "OBJTYPE"));
-            Assert.Equal("Nytt gjerde ", Egs(1, "NAVN"));
+            Assert.Equal("Nytt  gjerde", Egs(1, "NAVN")); //verdien står som i filen, uten mellomrom etter
             Assert.Equal(new double?[] { 10, null, 30 }, Enumerable.Range(0, 3).Select(i => Obj(1).Coord[i, 2]).ToArray());
             Assert.Equal((6701200.0, 6701000.0, 296900.0, 296600.0), (Obj(1).MaxN, Obj(1).MinN, Obj(1).MaxØ, Obj(1).MinØ));
             Assert.Equal("Nordvik", Egs(2, "STRENG"));
@@ -75,6 +75,13 @@ namespace SOSI_Redigering
             Assert.Equal(312.5, Obj(3).Radius, 6);
             Assert.Equal(2, Database.sosiNivå);
             Assert.Equal(0.01, Database.enhet);
+
+            //det siste objektet har flere egenskaper enn hodet og alle objektene før
+            Åpne(Fil("siste.sos", ".HODE\n..SOSI-VERSJON 4.5\n..SOSI-NIVÅ 2\n...KOORDSYS 22\n...ENHET 1\n.PUNKT 1:\n..NØ\n6700600 296000\n"
+                + ".PUNKT 2:\n..OBJTYPE Kum\n..EIER Kommunen\n..DYBDE 2\n..MATERIALE Betong\n..STATUS Ny\n..MERKNAD Kontrollert\n..NØ\n6700700 296000\n.SLUTT\n"));
+            Assert.Equal(6, Database.objTeller);
+            Assert.Equal(6, Obj(5).Egs.GetLength(0));
+            Assert.Equal("Kontrollert", Egs(5, "MERKNAD"));
         }
 
         [Fact]
@@ -136,17 +143,25 @@ namespace SOSI_Redigering
             }
             string fil = Fil("måling.kof", string.Join("\n",
                 "-05 Målt 2021",
+                "",
                 Punkt("P1", "8100", "6701000.000", "296500.000", "12.345", "stolpe"),
                 Punkt("P2", "", "6701010.000", "296510.000", null, null),
                 " 09 91 2100",
                 Punkt("L1", "", "6701020.000", "296520.000", "10.000", null),
                 Punkt("L2", "", "6701030.000", "296530.000", "11.000", null),
                 Punkt("L3", "", "6701040.000", "296520.000", "12.000", null),
-                " 09 99") + "\n");
+                " 09 99",
+                " 09 91 2200", //et segment med bare ett punkt blir ingen linje
+                Punkt("E1", "", "6701050.000", "296500.000", null, null),
+                " 09 99",
+                Punkt("P3", "", "6701060.000", "296500.000", null, null),
+                Punkt("P4", "", "6701070.000", "296500.000", null, null),
+                Punkt("P5", "", "6701080.000", "296500.000", null, null)) + "\n");
 
             Åpne(fil, () => Hjelp.Svar("Koordinatsystem", f => Hjelp.Klikk(f.Controls["OKKnapp"])));
-            Assert.Equal(6, Database.objTeller);
-            Assert.Equal(new[] { "PUNKT", "PUNKT", "PUNKT", "PUNKT", "PUNKT", "KURVE" }, Enumerable.Range(0, 6).Select(i => Obj(i).Type).ToArray());
+            Assert.Equal(10, Database.objTeller);
+            Assert.Equal(new[] { "PUNKT", "PUNKT", "PUNKT", "PUNKT", "PUNKT", "KURVE", "PUNKT", "PUNKT", "PUNKT", "PUNKT" }, Enumerable.Range(0, 10).Select(i => Obj(i).Type).ToArray());
+            Assert.Equal(("E1", "P5"), (Egs(6, "NAVN"), Egs(9, "NAVN")));
             Assert.Equal(("8100", "P1", "stolpe"), (Egs(0, "KODE"), Egs(0, "NAVN"), Egs(0, "KOMMENTAR")));
             Assert.Equal(new double?[] { 6701000, 296500, 12.345 }, new[] { Obj(0).Coord[0, 0], Obj(0).Coord[0, 1], Obj(0).Coord[0, 2] });
             Assert.Equal("P2", Egs(1, "NAVN"));
@@ -162,9 +177,9 @@ namespace SOSI_Redigering
                 Hjelp.Klikk(f.Controls["OKKnapp"]);
             }));
             double[] nø = UTM33TilUTM32(6701000, 296500);
-            Assert.Equal(12, Database.objTeller);
-            Assert.Equal(nø[0], (double)Obj(6).Coord[0, 0], 3);
-            Assert.Equal(nø[1], (double)Obj(6).Coord[0, 1], 3);
+            Assert.Equal(20, Database.objTeller);
+            Assert.Equal(nø[0], (double)Obj(10).Coord[0, 0], 3);
+            Assert.Equal(nø[1], (double)Obj(10).Coord[0, 1], 3);
         }
 
         [Fact]
@@ -174,7 +189,9 @@ namespace SOSI_Redigering
 <LandXML xmlns=""http://www.landxml.org/schema/LandXML-1.2"" version=""1.2"">
   <CgPoints>
     <CgPoint name=""P1"" code=""8100"">6701000.5 296500.25 12.5</CgPoint>
-    <CgPoint name=""P2"" code="""">6701100 296600</CgPoint>
+    <CgPoint name=""P2"" code="""">
+      6701100 296600
+    </CgPoint>
   </CgPoints>
   <PlanFeatures>
     <PlanFeature name=""Veg"">
@@ -185,14 +202,22 @@ namespace SOSI_Redigering
     </PlanFeature>
     <PlanFeature name=""Bekk"">
       <CoordGeom>
-        <IrregularLine><PntList3D>6701200 296300 5 6701220 296380 6 6701250 296450 7</PntList3D></IrregularLine>
+        <IrregularLine><PntList3D> 6701200 296300 5 6701220 296380 6 6701250 296450 7 </PntList3D></IrregularLine>
       </CoordGeom>
     </PlanFeature>
   </PlanFeatures>
+  <Parcels>
+    <Parcel name=""Tomt"">
+      <CoordGeom>
+        <Line><Start>6700800 296400</Start><End>6700800 296500</End></Line>
+      </CoordGeom>
+    </Parcel>
+  </Parcels>
 </LandXML>
 "));
-            Assert.Equal(4, Database.objTeller);
-            Assert.Equal(new[] { "PUNKT", "PUNKT", "KURVE", "KURVE" }, Enumerable.Range(0, 4).Select(i => Obj(i).Type).ToArray());
+            Assert.Equal(5, Database.objTeller);
+            Assert.Equal(new[] { "PUNKT", "PUNKT", "KURVE", "KURVE", "KURVE" }, Enumerable.Range(0, 5).Select(i => Obj(i).Type).ToArray());
+            Assert.Equal(new double?[] { 6701100, 296600 }, new[] { Obj(1).Coord[0, 0], Obj(1).Coord[0, 1] });
             Assert.Equal(("P1", "8100"), (Egs(0, "name"), Egs(0, "code")));
             Assert.Equal(new double?[] { 6701000.5, 296500.25, 12.5 }, new[] { Obj(0).Coord[0, 0], Obj(0).Coord[0, 1], Obj(0).Coord[0, 2] });
             Assert.Equal(1, Obj(1).Egs.GetLength(0));
@@ -201,6 +226,7 @@ namespace SOSI_Redigering
             Assert.Equal((6701000.0, 6700900.0, 296450.0, 296400.0), (Obj(2).MaxN, Obj(2).MinN, Obj(2).MaxØ, Obj(2).MinØ));
             Assert.Equal(new double?[] { 5, 6, 7 }, Enumerable.Range(0, 3).Select(i => Obj(3).Coord[i, 2]).ToArray());
             Assert.Equal((6701250.0, 6701200.0, 296450.0, 296300.0), (Obj(3).MaxN, Obj(3).MinN, Obj(3).MaxØ, Obj(3).MinØ));
+            Assert.Equal(new double?[] { 6700800, 296400, 6700800, 296500 }, new[] { Obj(4).Coord[0, 0], Obj(4).Coord[0, 1], Obj(4).Coord[1, 0], Obj(4).Coord[1, 1] }); //eiendommen
         }
 
         [Fact]

@@ -87,6 +87,8 @@ namespace SOSI_Redigering
             DataGridView egs = Kontroll<DataGridView>("egsGrid"), koord = Kontroll<DataGridView>("KoordGrid");
             Assert.Equal(("OBJTYPE", "Mast"), ((string)egs.Rows[0].Cells[0].Value, (string)egs.Rows[0].Cells[1].Value));
             Assert.Equal(new[] { "6700700", "296300", "25" }, Enumerable.Range(0, 3).Select(i => (string)koord.Rows[0].Cells[i].Value).ToArray());
+            //klikk på kolonneoverskriften, som .NET melder med rad -1 (Monos egen OnCellMouseClick tåler ikke -1)
+            Hjelp.Ui(() => Hjelp.Kall(vindu, "CoordGridCellKlikk", koord, new DataGridViewCellMouseEventArgs(0, -1, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0))));
             Assert.Equal("1 av 2", Kontroll<Label>("utvTekst").Text);
 
             Klikk("UtvFremKnapp");
@@ -178,6 +180,7 @@ namespace SOSI_Redigering
         [Fact]
         public void Egs_utvalg_med_sammenligning_tall_og_eller_geometri_og_feil()
         {
+            Assert.Equal(new[] { -1 }, EgsUtvalg("OBJTYPE == Mast")); //tom database gir tomt utvalg
             ÅpneTestfil();
             Assert.Equal(new[] { 4 }, EgsUtvalg("OBJTYPE == Mast"));
             Assert.Equal(new[] { 0, 1, 2, 3, 5, 6, 7 }, EgsUtvalg("OBJTYPE != Mast"));
@@ -191,6 +194,10 @@ namespace SOSI_Redigering
             Assert.Equal(new[] { -1 }, EgsUtvalg("OBJTYPE == Finnes && OBJTYPE == Mast"));
             Assert.Equal(new[] { 3 }, EgsUtvalg("_Geometri == FLATE"));
             Assert.Equal("1 av 1", Kontroll<Label>("utvTekst").Text);
+            Assert.Equal(new[] { 5 }, EgsUtvalg("_Geometri == TEKST"));
+            Hjelp.Ui(() => Hjelp.Kall(Kontroll<Control>("Tegneflate"), "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 10, 10, -1200)));
+            Assert.True(GrafiskeObjekter.høyde / (GrafiskeObjekter.nordl - GrafiskeObjekter.sørl) < 0.5);
+            Tegn(); //en valgt tekst så langt ute at skriften blir null punkter høy
 
             var klikk = KlikkMedDialog("EgsUtvalgKnapp");
             Hjelp.Svar("UtvalgDialog", f =>

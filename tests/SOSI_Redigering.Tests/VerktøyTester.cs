@@ -54,6 +54,9 @@ namespace SOSI_Redigering
             Assert.Equal(("Mangler", "3", "0"), (Egs(0, "HØYDESJEKK"), Egs(0, "HØYDEFEIL"), Egs(0, "HØYDEKOMPLETT")));
             Assert.Null(Egs(3, "HØYDESJEKK"));
             Assert.Equal(5, Obj(7).Egs.GetLength(0));
+            //første objekt med en ny verdi, og første uten egenskapen, har en høydesjekk som verken er Mangler eller Komplett
+            Obj(3).Egs = new[,] { { "OBJTYPE", "Bygning" }, { "HØYDESJEKK", "Ukjent" } };
+            Obj(5).Egs = new[,] { { "STRENG", "Testvik" }, { "HØYDESJEKK", "" } };
 
             string csv = Path.Combine(mappe, "rapport.csv");
             var klikk = KlikkMedDialog("HøyderapportKnapp");
@@ -64,7 +67,7 @@ namespace SOSI_Redigering
             });
             Hjelp.VelgFil("Save As", csv);
             Hjelp.Vent(klikk);
-            Assert.Equal(new[] { "OBJTYPE;Har høyde;Mangler høyde", "Grense;0;2", "Hull;0;1", "Mast;1;0", "Bue;0;1", "Vegkant;0;1" },
+            Assert.Equal(new[] { "OBJTYPE;Har høyde;Mangler høyde", "Grense;0;2", "Hull;0;1", "Bygning;0;0", "Mast;1;0", "Ukjent;0;0", "Bue;0;1", "Vegkant;0;1" },
                 File.ReadAllLines(csv, Encoding.GetEncoding("ISO-8859-1")));
         }
 
@@ -77,7 +80,9 @@ namespace SOSI_Redigering
             ÅpneTestfil();
             string xml = Fil("terreng.xml", @"<?xml version=""1.0""?>
 <LandXML><Surfaces><Surface name=""T""><Definition surfType=""TIN"">
-<Pnts><P id=""1"">6700500 296000 100</P><P id=""2"">6700500 297500 100</P><P id=""3"">6702000 296000 130</P><P id=""4"">6702000 297500 130</P></Pnts>
+<Pnts><P id=""1"">
+ 6700500 296000 100
+</P><P id=""2"">6700500 297500 100</P><P id=""3"">6702000 296000 130</P><P id=""4"">6702000 297500 130</P></Pnts>
 <Faces><F>1 2 3</F><F>2 4 3</F></Faces>
 </Definition></Surface></Surfaces></LandXML>
 ");
@@ -95,7 +100,9 @@ namespace SOSI_Redigering
             Klikk("TømUtvalgKnapp");
             Aktiver();
             Hjelp.Start(() => Hjelp.Klikk(Kontroll<Control>("TerrengHøydeKnapp")));
-            Hjelp.Svar("Høyde Fra Terreng", f =>
+            Form f = Hjelp.VentPåSkjema(x => x.Text == "Høyde Fra Terreng", "Høyde Fra Terreng");
+            Assert.False(Hjelp.Ui(() => f.InvokeRequired)); //dialogen hører til hovedvinduets tråd
+            Hjelp.Ui(() =>
             {
                 f.Controls["offsetTekst"].Text = "1,5";
                 ((ComboBox)f.Controls["EgenskapsVelger"]).SelectedItem = "BREDDE";

@@ -185,7 +185,8 @@ namespace SOSI_Redigering
                    {
                        using (Stream str = webresp.GetResponseStream())
                        {
-                           kart = Image.FromStream(str);
+                           using (Image bilde = Image.FromStream(str)) //bildet kopieres, strømmen lukkes
+                               kart = new Bitmap(bilde);
                        }
                    }
                 }
@@ -385,16 +386,19 @@ namespace SOSI_Redigering
                         path = new GraphicsPath();
                         for (int k = 0; k < Database.GeomObj[obj].Referanser.Length; k++)
                         {
-                            path.AddPath(BeregnFlate(obj, k), false);
+                            using (GraphicsPath del = BeregnFlate(obj, k))
+                                path.AddPath(del, false);
                         }
                         if (Database.GeomObj[obj].Farge != Color.Empty)
                         {
-                            e.Graphics.FillPath(new SolidBrush(Database.GeomObj[obj].Farge), path);
+                            using (SolidBrush kost = new SolidBrush(Database.GeomObj[obj].Farge))
+                                e.Graphics.FillPath(kost, path);
                         }
                         else
                         {
                             e.Graphics.FillPath(permKostFlate, path);
                         }
+                        path.Dispose();
                     }
                     catch
                     {
@@ -420,7 +424,7 @@ namespace SOSI_Redigering
                 {
                     koord = BeregnLinje(obj, "Fram");
                     if (Database.GeomObj[obj].Farge != Color.Empty)
-                    { e.Graphics.DrawLines(new Pen(Database.GeomObj[obj].Farge, 2), koord); } //tegner objektet med spesifisert farge
+                    { using (Pen penn = new Pen(Database.GeomObj[obj].Farge, 2)) e.Graphics.DrawLines(penn, koord); } //tegner objektet med spesifisert farge
                     else
                     { e.Graphics.DrawLines(permPenLin, koord); }
                 }
@@ -432,7 +436,7 @@ namespace SOSI_Redigering
                     try
                     {
                         if (Database.GeomObj[obj].Farge != Color.Empty)
-                        { e.Graphics.DrawArc(new Pen(Database.GeomObj[obj].Farge, 2), bueR, bueP[0], bueP[1]); }
+                        { using (Pen penn = new Pen(Database.GeomObj[obj].Farge, 2)) e.Graphics.DrawArc(penn, bueR, bueP[0], bueP[1]); }
                         else
                         { e.Graphics.DrawArc(permPenLin, bueR, bueP[0], bueP[1]); }
                     }
@@ -456,7 +460,7 @@ namespace SOSI_Redigering
                 {
                     firkant = BeregnPunkt(obj, 2);
                     if (Database.GeomObj[obj].Farge != Color.Empty)
-                    { e.Graphics.FillPolygon(new SolidBrush(Database.GeomObj[obj].Farge), firkant); }
+                    { using (SolidBrush kost = new SolidBrush(Database.GeomObj[obj].Farge)) e.Graphics.FillPolygon(kost, firkant); }
                     else
                     { e.Graphics.FillPolygon(permKostPkt, firkant); }
                 }
@@ -549,6 +553,7 @@ namespace SOSI_Redigering
                     VisTekst(obj, tekstHøyde, font, e, tekstKost);
                 }
             }
+            font.Dispose();
         }
         ///Tegner tekster med angle
         public static void DrawRotatedTextAt(Graphics gr, float angle, string txt, int x, int y, Font the_font, SolidBrush kost)
@@ -621,10 +626,12 @@ namespace SOSI_Redigering
             {
                 //tekstens tegn størrelse
                 int tekstHøyde = (int)Math.Round((høyde) / (nordl - sørl));
+                if (tekstHøyde < 1) { return; } //for liten til en skrift
 
                 Font font = new Font("Arial", tekstHøyde);
 
                 VisTekst(obj, tekstHøyde, font, e, valgtKost);
+                font.Dispose();
             }
         }
         public static void ZoomTilData()

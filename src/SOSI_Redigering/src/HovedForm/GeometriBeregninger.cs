@@ -839,7 +839,7 @@ namespace SOSI_Redigering
         /// <returns>Objekter som traff i søket</returns>
         public int[] EgsUtvalg(string kriterie)
         {
-            int[] gjeldendeUtvalg = new int[Database.objTeller];
+            int[] gjeldendeUtvalg = new int[Database.objTeller + 1]; //minst én plass til det tomme utvalget
             gjeldendeUtvalg[0] = -1;
             string[] delStreng = Regex.Split(kriterie, @"\s+");
             bool tall = ErTall(delStreng[2]);

@@ -89,7 +89,7 @@ namespace SOSI_Redigering
                     {
                         if (geometri.Name == "CgPoint")
                         {
-                            linjeAr = Regex.Split(geometri.InnerText, "\\s+");
+                            linjeAr = Regex.Split(geometri.InnerText.Trim(), "\\s+");
                             Database.GeomObj[objTeller] = new Geometri
                             {
                                 Type = "PUNKT", Coord = new double?[1, 3]
@@ -123,11 +123,11 @@ namespace SOSI_Redigering
                         }
                     }
                 }
-                else if (root.Name == "PlanFeatures")
+                else if (root.Name == "PlanFeatures" || root.Name == "Parcels") //eiendommer leses som linjer, som i FinnMengder
                 {
                     foreach (XmlNode planFeature in root.ChildNodes)
                     {
-                        if (planFeature.Name == "PlanFeature")
+                        if (planFeature.Name == "PlanFeature" || planFeature.Name == "Parcel")
                         {
                             foreach (XmlNode child in planFeature.ChildNodes)
                             {
@@ -217,7 +217,7 @@ namespace SOSI_Redigering
                     {
                         if (child.Name == "Start" || child.Name == "End")
                         {
-                            linjeAr = Regex.Split(child.InnerText, "\\s+");
+                            linjeAr = Regex.Split(child.InnerText.Trim(), "\\s+");
                             if (linjeAr.Length == 2)
                             {
                                 if (Convert.ToDouble(linjeAr[0], ci) != hjelpeReal[0] || Convert.ToDouble(linjeAr[1], ci) != hjelpeReal[1])
@@ -247,7 +247,7 @@ namespace SOSI_Redigering
                     {
                         if (child.Name == "Start" || child.Name == "End")
                         {
-                            linjeAr = Regex.Split(child.InnerText, "\\s+");
+                            linjeAr = Regex.Split(child.InnerText.Trim(), "\\s+");
                             if (linjeAr.Length == 2)
                             {
                                 if (Convert.ToDouble(linjeAr[0], ci) != hjelpeReal[0] || Convert.ToDouble(linjeAr[1], ci) != hjelpeReal[1])
@@ -271,7 +271,7 @@ namespace SOSI_Redigering
                         }
                         else if (child.Name == "PntList2D")
                         {
-                            linjeAr = Regex.Split(child.InnerText, "\\s+");
+                            linjeAr = Regex.Split(child.InnerText.Trim(), "\\s+");
                             for (int i = 0; i < linjeAr.Length / 2; i++)
                             {
                                 coord[koordTeller, 0] = hjelpeReal[0] = Convert.ToDouble(linjeAr[i * 2], ci);
@@ -282,7 +282,7 @@ namespace SOSI_Redigering
                         }
                         else if (child.Name == "PntList3D")
                         {
-                            linjeAr = Regex.Split(child.InnerText, "\\s+");
+                            linjeAr = Regex.Split(child.InnerText.Trim(), "\\s+");
                             for (int i = 0; i < linjeAr.Length / 3; i++)
                             {
                                 coord[koordTeller, 0] = hjelpeReal[0] = Convert.ToDouble(linjeAr[i * 3], ci);
@@ -315,12 +315,12 @@ namespace SOSI_Redigering
                             koordTeller++;
                         else if  (child.Name == "PntList2D")
                         {
-                            linjeAr = Regex.Split(child.InnerText, "\\s+");
+                            linjeAr = Regex.Split(child.InnerText.Trim(), "\\s+");
                             koordTeller += linjeAr.Length / 2;
                         }
                         else if (child.Name == "PntList3D")
                         {
-                            linjeAr = Regex.Split(child.InnerText, "\\s+");
+                            linjeAr = Regex.Split(child.InnerText.Trim(), "\\s+");
                             koordTeller += linjeAr.Length / 3;
                         }
                     }

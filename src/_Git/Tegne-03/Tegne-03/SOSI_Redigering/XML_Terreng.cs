@@ -45,7 +45,7 @@ namespace SOSI_Redigering
                                             {
                                                 if (p.Name == "P")
                                                 {
-                                                    linjeAr = Regex.Split(p.InnerText, "\\s+");
+                                                    linjeAr = Regex.Split(p.InnerText.Trim(), "\\s+");
                                                     id = Convert.ToInt32(p.Attributes["id"].Value);
                                                     Database.Terrengmodeller[modNr].punkt.Add(id, (Convert.ToDouble(linjeAr[0], ci), Convert.ToDouble(linjeAr[1], ci), Convert.ToDouble(linjeAr[2], ci)));
                                                 }
@@ -57,7 +57,7 @@ namespace SOSI_Redigering
                                             {
                                                 if (p.Name == "F")
                                                 {
-                                                    linjeAr = Regex.Split(p.InnerText, "\\s+");
+                                                    linjeAr = Regex.Split(p.InnerText.Trim(), "\\s+");
                                                     Database.Terrengmodeller[modNr].triangler.Add((Convert.ToInt32(linjeAr[0]), Convert.ToInt32(linjeAr[1]), Convert.ToInt32(linjeAr[2])));
                                                 }
                                             }
