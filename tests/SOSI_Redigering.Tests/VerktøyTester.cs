@@ -71,7 +71,7 @@ namespace SOSI_Redigering
                 File.ReadAllLines(csv, Encoding.GetEncoding("ISO-8859-1")));
         }
 
-        /// <summary>Venter til dialogtråden er ferdig og klikket har skjult fremdriften igjen.</summary>
+        /// <summary>Venter til dialogen er lukket og klikket har skjult fremdriften igjen.</summary>
         private void VentPåFremdrift() => Hjelp.VentPå(() => !Kontroll<ProgressBar>("FremdriftIndikator").Visible);
 
         [Fact]
