@@ -27,11 +27,11 @@ namespace SOSI_Redigering
         private double?[,] midlLinje;       //midlertidig array med punkt for endring av linjer/flater
         private double?[,] midlLagre;       //midlertidig array med punkt som sendes til beregning
         private string[,] midlEgs;          //midlertidig array med egenskaper
-        private Point[] midlSkriv;          //midlertidig array for scringing av linjer/flater
+        private Point[] midlSkriv;          //midlertidig array for tegning av linjer/flater
         private Pen midlPenLin;             //midlertidig valg for skrivepenn
         private SolidBrush midlKostFlate;   //midlertidig valg for kosting av ny flate
-        private int midlX;                  //midlertidig X-koordinat for scringing
-        private int midlY;                  //midlertidig Y-koordinat for scringing
+        private int midlX;                  //midlertidig X-koordinat for tegning
+        private int midlY;                  //midlertidig Y-koordinat for tegning
         private string modus;               //tilstand i programmet avhengig av hva som gjøres
         private double utvN;                //Nord-koordinat i objektvalg
         private double utvØ;                //Øst-koordinat i objektvalg
@@ -69,7 +69,7 @@ namespace SOSI_Redigering
         private TabPage RedigeringTab;
         private Button VelgObjekt;
         private Button LinjeKnapp;
-        private Panel panel1;
+        private Panel ObjektPanel;
         private Button LagreObj;
         private ProgressBar FremdriftIndikator;
         private Button LeggTilRad;
@@ -106,7 +106,7 @@ namespace SOSI_Redigering
         private Button SnapKnapp;
         private Button HøyderapportKnapp;
         private Button TerrengHøydeKnapp;
-        private Button button1;
+        private Button KontrollPunktKnapp;
         private CheckBox TerrengVelger;
         private Button InvUtvalgKnapp;
         
@@ -268,12 +268,12 @@ namespace SOSI_Redigering
                 {
                     midlY = Convert.ToInt32(((GrafiskeObjekter.nordl - midlLinje[k, 0]) / (GrafiskeObjekter.nordl - GrafiskeObjekter.sørl)) * Tegneflate.Height);
                     midlX = Convert.ToInt32(((midlLinje[k, 1] - GrafiskeObjekter.vestl) / (GrafiskeObjekter.østl - GrafiskeObjekter.vestl)) * Tegneflate.Width);
-                    midlSkriv[k] = new Point(midlX, midlY); //setter dem inn i en temp-array til strekscring
+                    midlSkriv[k] = new Point(midlX, midlY); //setter dem inn i en temp-array til strektegning
                 }
-                GraphicsPath pillyFlate = new GraphicsPath();
-                pillyFlate.AddLines(midlSkriv); //lager linjer
-                e.Graphics.FillPath(midlKostFlate, pillyFlate); //fyller linjene i valgt farge
-                pillyFlate.Dispose();
+                GraphicsPath midlFlate = new GraphicsPath();
+                midlFlate.AddLines(midlSkriv); //lager linjer
+                e.Graphics.FillPath(midlKostFlate, midlFlate); //fyller linjene i valgt farge
+                midlFlate.Dispose();
             }
             else if (midlAntall > 0)
             {
@@ -282,9 +282,9 @@ namespace SOSI_Redigering
                 {
                     midlY = Convert.ToInt32(((GrafiskeObjekter.nordl - midlLinje[k, 0]) / (GrafiskeObjekter.nordl - GrafiskeObjekter.sørl)) * Tegneflate.Height);
                     midlX = Convert.ToInt32(((midlLinje[k, 1] - GrafiskeObjekter.vestl) / (GrafiskeObjekter.østl - GrafiskeObjekter.vestl)) * Tegneflate.Width);
-                    midlSkriv[k] = new Point(midlX, midlY); //setter dem inn i en temp-array til strekscring
+                    midlSkriv[k] = new Point(midlX, midlY); //setter dem inn i en temp-array til strektegning
                 }
-                e.Graphics.DrawLines(midlPenLin, midlSkriv); //strekscring av tempobjektene
+                e.Graphics.DrawLines(midlPenLin, midlSkriv); //strektegning av tempobjektene
             }
             //midlertidig plasseringsmarkør for det valgte punktet i koordinattabellen
             if (celleN != 0)
@@ -298,8 +298,8 @@ namespace SOSI_Redigering
             //midlertidig markering av punktet som snaps på
             if (snapAktiv && pnt != null)
             {
-                midlY = Convert.ToInt32(((GrafiskeObjekter.nordl - (double)pnt[0]) / (GrafiskeObjekter.nordl - GrafiskeObjekter.sørl)) * Tegneflate.Height);
-                midlX = Convert.ToInt32((((double)pnt[1] - GrafiskeObjekter.vestl) / (GrafiskeObjekter.østl - GrafiskeObjekter.vestl)) * Tegneflate.Width);
+                midlY = Convert.ToInt32(((GrafiskeObjekter.nordl - pnt[0]) / (GrafiskeObjekter.nordl - GrafiskeObjekter.sørl)) * Tegneflate.Height);
+                midlX = Convert.ToInt32(((pnt[1] - GrafiskeObjekter.vestl) / (GrafiskeObjekter.østl - GrafiskeObjekter.vestl)) * Tegneflate.Width);
                 Rectangle punktRektangel = new Rectangle(midlX - 5, midlY - 5, 10, 10);
                 using (Pen markør = new Pen(Color.Green, 3))
                     e.Graphics.DrawRectangle(markør, punktRektangel);
@@ -1325,7 +1325,7 @@ namespace SOSI_Redigering
         /// </summary>
         /// <param name="sender">Ikke interessant.</param>
         /// <param name="e">Ikke interessant.</param>
-        private async void TerengHøydeKlikk(object sender, MouseEventArgs e)
+        private async void TerrengHøydeKlikk(object sender, MouseEventArgs e)
         {
             if (Database.Terrengmodeller == null || Database.Terrengmodeller.Count == 0) //om ingen terrengmodell er lastet inn
             {
@@ -1404,7 +1404,7 @@ namespace SOSI_Redigering
             Tegneflate.Invalidate(); //tegneflaten oppdateres
         }
         #endregion
-        #region Invuinskklikk
+        #region InvUtvalgKlikk
         /// <summary>
         /// Metoden for enkeltklikk på inv-utvalg-knapp, i forms-skjemaet.
         /// </summary>
@@ -1479,13 +1479,13 @@ namespace SOSI_Redigering
             this.VelgObjekt = new Button();
             this.LinjeKnapp = new Button();
             this.VerktøyTab = new TabPage();
-            this.button1 = new Button();
+            this.KontrollPunktKnapp = new Button();
             this.TerrengHøydeKnapp = new Button();
             this.HøyderapportKnapp = new Button();
             this.HøydesjekkKnapp = new Button();
             this.Sett0Knapp = new Button();
             this.InterpolerKnapp = new Button();
-            this.panel1 = new Panel();
+            this.ObjektPanel = new Panel();
             this.UtvFremKnapp = new Button();
             this.UtvBakKnapp = new Button();
             this.utvTekst = new Label();
@@ -1503,7 +1503,7 @@ namespace SOSI_Redigering
             this.HjemTab.SuspendLayout();
             this.RedigeringTab.SuspendLayout();
             this.VerktøyTab.SuspendLayout();
-            this.panel1.SuspendLayout();
+            this.ObjektPanel.SuspendLayout();
             this.SuspendLayout();
             // 
             // Tegneflate
@@ -1999,7 +1999,7 @@ namespace SOSI_Redigering
             // VerktøyTab
             // 
             this.VerktøyTab.BackColor = SystemColors.ActiveCaption;
-            this.VerktøyTab.Controls.Add(this.button1);
+            this.VerktøyTab.Controls.Add(this.KontrollPunktKnapp);
             this.VerktøyTab.Controls.Add(this.TerrengHøydeKnapp);
             this.VerktøyTab.Controls.Add(this.HøyderapportKnapp);
             this.VerktøyTab.Controls.Add(this.HøydesjekkKnapp);
@@ -2012,21 +2012,21 @@ namespace SOSI_Redigering
             this.VerktøyTab.TabIndex = 2;
             this.VerktøyTab.Text = "Verktøy";
             // 
-            // button1
+            // KontrollPunktKnapp
             // 
-            this.button1.FlatAppearance.BorderSize = 0;
-            this.button1.FlatStyle = FlatStyle.Flat;
-            this.button1.ForeColor = Color.Black;
-            this.button1.Image = ((Image)(resources.GetObject("button1.Image")));
-            this.button1.ImageAlign = ContentAlignment.TopCenter;
-            this.button1.Location = new Point(361, 7);
-            this.button1.Name = "button1";
-            this.button1.Size = new Size(82, 67);
-            this.button1.TabIndex = 5;
-            this.button1.Text = "Merk -> Punkt";
-            this.button1.TextAlign = ContentAlignment.BottomCenter;
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.MouseClick += new MouseEventHandler(this.KontrPunktKlikk);
+            this.KontrollPunktKnapp.FlatAppearance.BorderSize = 0;
+            this.KontrollPunktKnapp.FlatStyle = FlatStyle.Flat;
+            this.KontrollPunktKnapp.ForeColor = Color.Black;
+            this.KontrollPunktKnapp.Image = ((Image)(resources.GetObject("KontrollPunktKnapp.Image")));
+            this.KontrollPunktKnapp.ImageAlign = ContentAlignment.TopCenter;
+            this.KontrollPunktKnapp.Location = new Point(361, 7);
+            this.KontrollPunktKnapp.Name = "KontrollPunktKnapp";
+            this.KontrollPunktKnapp.Size = new Size(82, 67);
+            this.KontrollPunktKnapp.TabIndex = 5;
+            this.KontrollPunktKnapp.Text = "Merk -> Punkt";
+            this.KontrollPunktKnapp.TextAlign = ContentAlignment.BottomCenter;
+            this.KontrollPunktKnapp.UseVisualStyleBackColor = true;
+            this.KontrollPunktKnapp.MouseClick += new MouseEventHandler(this.KontrPunktKlikk);
             // 
             // TerrengHøydeKnapp
             // 
@@ -2043,7 +2043,7 @@ namespace SOSI_Redigering
             this.TerrengHøydeKnapp.Text = "H? -> ter";
             this.TerrengHøydeKnapp.TextAlign = ContentAlignment.BottomCenter;
             this.TerrengHøydeKnapp.UseVisualStyleBackColor = true;
-            this.TerrengHøydeKnapp.MouseClick += new MouseEventHandler(this.TerengHøydeKlikk);
+            this.TerrengHøydeKnapp.MouseClick += new MouseEventHandler(this.TerrengHøydeKlikk);
             // 
             // HøyderapportKnapp
             // 
@@ -2114,22 +2114,22 @@ namespace SOSI_Redigering
             this.InterpolerKnapp.UseVisualStyleBackColor = true;
             this.InterpolerKnapp.MouseClick += new MouseEventHandler(this.InterpolerKlikk);
             // 
-            // panel1
+            // ObjektPanel
             // 
-            this.panel1.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            this.panel1.BackColor = SystemColors.Window;
-            this.panel1.Controls.Add(this.UtvFremKnapp);
-            this.panel1.Controls.Add(this.UtvBakKnapp);
-            this.panel1.Controls.Add(this.utvTekst);
-            this.panel1.Controls.Add(this.SlettObjekt);
-            this.panel1.Controls.Add(this.LeggTilRad);
-            this.panel1.Controls.Add(this.LagreObj);
-            this.panel1.Location = new Point(708, 116);
-            this.panel1.Margin = new Padding(0);
-            this.panel1.MinimumSize = new Size(0, 32);
-            this.panel1.Name = "panel1";
-            this.panel1.Size = new Size(261, 32);
-            this.panel1.TabIndex = 5;
+            this.ObjektPanel.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            this.ObjektPanel.BackColor = SystemColors.Window;
+            this.ObjektPanel.Controls.Add(this.UtvFremKnapp);
+            this.ObjektPanel.Controls.Add(this.UtvBakKnapp);
+            this.ObjektPanel.Controls.Add(this.utvTekst);
+            this.ObjektPanel.Controls.Add(this.SlettObjekt);
+            this.ObjektPanel.Controls.Add(this.LeggTilRad);
+            this.ObjektPanel.Controls.Add(this.LagreObj);
+            this.ObjektPanel.Location = new Point(708, 116);
+            this.ObjektPanel.Margin = new Padding(0);
+            this.ObjektPanel.MinimumSize = new Size(0, 32);
+            this.ObjektPanel.Name = "ObjektPanel";
+            this.ObjektPanel.Size = new Size(261, 32);
+            this.ObjektPanel.TabIndex = 5;
             // 
             // UtvFremKnapp
             // 
@@ -2269,7 +2269,7 @@ namespace SOSI_Redigering
             this.BackColor = SystemColors.ActiveCaption;
             this.ClientSize = new Size(974, 703);
             this.Controls.Add(this.FremdriftIndikator);
-            this.Controls.Add(this.panel1);
+            this.Controls.Add(this.ObjektPanel);
             this.Controls.Add(this.Verktøylinje);
             this.Controls.Add(this.KoordGrid);
             this.Controls.Add(this.egsGrid);
@@ -2289,8 +2289,8 @@ namespace SOSI_Redigering
             this.HjemTab.PerformLayout();
             this.RedigeringTab.ResumeLayout(false);
             this.VerktøyTab.ResumeLayout(false);
-            this.panel1.ResumeLayout(false);
-            this.panel1.PerformLayout();
+            this.ObjektPanel.ResumeLayout(false);
+            this.ObjektPanel.PerformLayout();
             this.ResumeLayout(false);
         }
     }

@@ -26,7 +26,7 @@ namespace SOSI_Redigering
             Assert.Equal(new string[] { null, "Interpolert", "Interpolert", null }, Obj(7).koordMerknad);
             Assert.Equal(new double?[] { null, null, null }, Høyder(0));
 
-            Klikk("button1");
+            Klikk("KontrollPunktKnapp");
             Assert.Equal(12, Database.objTeller);
             Assert.Equal(new[] { "Orginal", "Interpolert", "Interpolert", "Orginal" }, Enumerable.Range(8, 4).Select(i => Egs(i, "MERKNAD")).ToArray());
             Assert.All(Enumerable.Range(8, 4), i => Assert.Equal(("PUNKT", "Kontrollpunkt"), (Obj(i).Type, Egs(i, "OBJTYPE"))));
