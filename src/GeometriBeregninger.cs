@@ -27,27 +27,27 @@ namespace SOSI_Redigering
         /// <param name="obj"></param>
         public void BeregnBueP(int obj)
         {
-            double Ø1 = Convert.ToDouble(Database.GeomObj[obj].Coord[0, 0]), N1 = Convert.ToDouble(Database.GeomObj[obj].Coord[0, 1]);
-            double Ø2 = Convert.ToDouble(Database.GeomObj[obj].Coord[1, 0]), N2 = Convert.ToDouble(Database.GeomObj[obj].Coord[1, 1]);
-            double Ø3 = Convert.ToDouble(Database.GeomObj[obj].Coord[2, 0]), N3 = Convert.ToDouble(Database.GeomObj[obj].Coord[2, 1]);
-            double Ø2Ø2pØ2N2N2 = Math.Pow(N2, 2) + Math.Pow(Ø2, 2);
-            double avst = ((Math.Pow(N1, 2) + Math.Pow(Ø1, 2)) - Ø2Ø2pØ2N2N2) / 2;
-            double avst2 = (Ø2Ø2pØ2N2N2 - Math.Pow(N3, 2) - Math.Pow(Ø3, 2)) / 2;
-            double d = (N1 - N2) * (Ø2 - Ø3) - (N2 - N3) * (Ø1 - Ø2);
+            double N1 = Convert.ToDouble(Database.GeomObj[obj].Coord[0, 0]), Ø1 = Convert.ToDouble(Database.GeomObj[obj].Coord[0, 1]);
+            double N2 = Convert.ToDouble(Database.GeomObj[obj].Coord[1, 0]), Ø2 = Convert.ToDouble(Database.GeomObj[obj].Coord[1, 1]);
+            double N3 = Convert.ToDouble(Database.GeomObj[obj].Coord[2, 0]), Ø3 = Convert.ToDouble(Database.GeomObj[obj].Coord[2, 1]);
+            double kvadratsum2 = Math.Pow(Ø2, 2) + Math.Pow(N2, 2);
+            double avst = ((Math.Pow(Ø1, 2) + Math.Pow(N1, 2)) - kvadratsum2) / 2;
+            double avst2 = (kvadratsum2 - Math.Pow(Ø3, 2) - Math.Pow(N3, 2)) / 2;
+            double d = (Ø1 - Ø2) * (N2 - N3) - (Ø2 - Ø3) * (N1 - N2);
             if (Math.Abs(d) > 10e-7)
                 d = 1 / d;
 
             double[] senterKoord = new double[2];
-            senterKoord[1] = (avst * (Ø2 - Ø3) - avst2 * (Ø1 - Ø2)) * d;
-            senterKoord[0] = ((N1 - N2) * avst2 - (N2 - N3) * avst) * d;
+            senterKoord[1] = (avst * (N2 - N3) - avst2 * (N1 - N2)) * d;
+            senterKoord[0] = ((Ø1 - Ø2) * avst2 - (Ø2 - Ø3) * avst) * d;
             Database.GeomObj[obj].Senter = senterKoord;
 
-            double dotProduct = (Ø1 - Database.GeomObj[obj].Senter[0]) * (Ø3 - Database.GeomObj[obj].Senter[0]) + (N1 - Database.GeomObj[obj].Senter[1]) * (N3 - Database.GeomObj[obj].Senter[1]);
-            double magni = Math.Sqrt(Math.Pow(Ø1 - Database.GeomObj[obj].Senter[0], 2) + Math.Pow(N1 - Database.GeomObj[obj].Senter[1], 2));
-            double magni2 = Math.Sqrt(Math.Pow(Ø3 - Database.GeomObj[obj].Senter[0], 2) + Math.Pow(N3 - Database.GeomObj[obj].Senter[1], 2));
+            double dotProduct = (N1 - Database.GeomObj[obj].Senter[0]) * (N3 - Database.GeomObj[obj].Senter[0]) + (Ø1 - Database.GeomObj[obj].Senter[1]) * (Ø3 - Database.GeomObj[obj].Senter[1]);
+            double magni = Math.Sqrt(Math.Pow(N1 - Database.GeomObj[obj].Senter[0], 2) + Math.Pow(Ø1 - Database.GeomObj[obj].Senter[1], 2));
+            double magni2 = Math.Sqrt(Math.Pow(N3 - Database.GeomObj[obj].Senter[0], 2) + Math.Pow(Ø3 - Database.GeomObj[obj].Senter[1], 2));
 
-            Database.GeomObj[obj].Radius = Math.Sqrt(Math.Pow(Database.GeomObj[obj].Senter[1] - N1, 2) + Math.Pow(Database.GeomObj[obj].Senter[0] - Ø1, 2));
-            Database.GeomObj[obj].retning = ((Ø2 - Ø1) * (N3 - N2)) - ((N2 - N1) * (Ø3 - Ø2)); //positiv=ccw, negativ=cw, 0=linje
+            Database.GeomObj[obj].Radius = Math.Sqrt(Math.Pow(Database.GeomObj[obj].Senter[1] - Ø1, 2) + Math.Pow(Database.GeomObj[obj].Senter[0] - N1, 2));
+            Database.GeomObj[obj].retning = ((N2 - N1) * (Ø3 - Ø2)) - ((Ø2 - Ø1) * (N3 - N2)); //positiv=ccw, negativ=cw, 0=linje
 
             if (LitenBue(Database.GeomObj[obj].Coord, senterKoord[0], senterKoord[1]))
             {
@@ -56,46 +56,46 @@ namespace SOSI_Redigering
             }
             else
             {
-                Database.GeomObj[obj].Vinkel = 2 * Math.PI - Math.Abs(Math.Acos(dotProduct / (magni * magni2))); ;
+                Database.GeomObj[obj].Vinkel = 2 * Math.PI - Math.Abs(Math.Acos(dotProduct / (magni * magni2)));
             }
 
-            Database.GeomObj[obj].Vinkel0 = FinnVinkel(Database.GeomObj[obj].Senter[0], Database.GeomObj[obj].Senter[1], Ø1, N1);
+            Database.GeomObj[obj].Vinkel0 = FinnVinkel(Database.GeomObj[obj].Senter[0], Database.GeomObj[obj].Senter[1], N1, Ø1);
         }
         public double[] BeregnBueP(double?[,] coord)
         {
-            double Ø1 = Convert.ToDouble(coord[0, 0]), N1 = Convert.ToDouble(coord[0, 1]);
-            double Ø2 = Convert.ToDouble(coord[1, 0]), N2 = Convert.ToDouble(coord[1, 1]);
-            double Ø3 = Convert.ToDouble(coord[2, 0]), N3 = Convert.ToDouble(coord[2, 1]);
-            double Ø2Ø2pØ2N2N2 = Math.Pow(N2, 2) + Math.Pow(Ø2, 2);
-            double avst = ((Math.Pow(N1, 2) + Math.Pow(Ø1, 2)) - Ø2Ø2pØ2N2N2) / 2;
-            double avst2 = (Ø2Ø2pØ2N2N2 - Math.Pow(N3, 2) - Math.Pow(Ø3, 2)) / 2;
-            double d = (N1 - N2) * (Ø2 - Ø3) - (N2 - N3) * (Ø1 - Ø2);
+            double N1 = Convert.ToDouble(coord[0, 0]), Ø1 = Convert.ToDouble(coord[0, 1]);
+            double N2 = Convert.ToDouble(coord[1, 0]), Ø2 = Convert.ToDouble(coord[1, 1]);
+            double N3 = Convert.ToDouble(coord[2, 0]), Ø3 = Convert.ToDouble(coord[2, 1]);
+            double kvadratsum2 = Math.Pow(Ø2, 2) + Math.Pow(N2, 2);
+            double avst = ((Math.Pow(Ø1, 2) + Math.Pow(N1, 2)) - kvadratsum2) / 2;
+            double avst2 = (kvadratsum2 - Math.Pow(Ø3, 2) - Math.Pow(N3, 2)) / 2;
+            double d = (Ø1 - Ø2) * (N2 - N3) - (Ø2 - Ø3) * (N1 - N2);
             if (Math.Abs(d) > 10e-7)
                 d = 1 / d;
 
-            double senterK = ((N1 - N2) * avst2 - (N2 - N3) * avst) * d;
-            double senterØ = (avst * (Ø2 - Ø3) - avst2 * (Ø1 - Ø2)) * d;
+            double senterN = ((Ø1 - Ø2) * avst2 - (Ø2 - Ø3) * avst) * d;
+            double senterØ = (avst * (N2 - N3) - avst2 * (N1 - N2)) * d;
 
-            double dotProduct = (Ø1 - senterK) * (Ø3 - senterK) + (N1 - senterØ) * (N3 - senterØ);
-            double magni = Math.Sqrt(Math.Pow(Ø1 - senterK, 2) + Math.Pow(N1 - senterØ, 2));
-            double magni2 = Math.Sqrt(Math.Pow(Ø3 - senterK, 2) + Math.Pow(N3 - senterØ, 2));
+            double dotProduct = (N1 - senterN) * (N3 - senterN) + (Ø1 - senterØ) * (Ø3 - senterØ);
+            double magni = Math.Sqrt(Math.Pow(N1 - senterN, 2) + Math.Pow(Ø1 - senterØ, 2));
+            double magni2 = Math.Sqrt(Math.Pow(N3 - senterN, 2) + Math.Pow(Ø3 - senterØ, 2));
 
-            double radius = Math.Sqrt(Math.Pow(senterØ - N1, 2) + Math.Pow(senterK - Ø1, 2));
-            double retning = ((Ø2 - Ø1) * (N3 - N2)) - ((N2 - N1) * (Ø3 - Ø2)); //positiv=ccw, negativ=cw, 0=linje
+            double radius = Math.Sqrt(Math.Pow(senterØ - Ø1, 2) + Math.Pow(senterN - N1, 2));
+            double retning = ((N2 - N1) * (Ø3 - Ø2)) - ((Ø2 - Ø1) * (N3 - N2)); //positiv=ccw, negativ=cw, 0=linje
 
             double vinkel;
-            if (LitenBue(coord, senterK, senterØ))
+            if (LitenBue(coord, senterN, senterØ))
             {
                 vinkel = Math.Abs(Math.Acos(dotProduct / (magni * magni2)));
 
             }
             else
             {
-                vinkel = 2 * Math.PI - Math.Abs(Math.Acos(dotProduct / (magni * magni2))); ;
+                vinkel = 2 * Math.PI - Math.Abs(Math.Acos(dotProduct / (magni * magni2)));
             }
 
-            double vinkel0 = FinnVinkel(senterK, senterØ, Ø1, N1);
-            double[] bueParam = new double[] { senterK, senterØ, radius, retning, vinkel0, vinkel };
+            double vinkel0 = FinnVinkel(senterN, senterØ, N1, Ø1);
+            double[] bueParam = new double[] { senterN, senterØ, radius, retning, vinkel0, vinkel };
             return bueParam;
 
         }
@@ -500,40 +500,38 @@ namespace SOSI_Redigering
 
         public bool LitenBue(double?[,] coord, double senterN, double senterØ)
         {
-            double AønB1, AnøB1, BønB1, BnøB1, CønB1, CnøB1, Øcenter, Ncenter;
+            double AØ, AN, BØ, BN, CØ, CN;
             int[] diffRetning = new int[4];
 
-            AønB1 = Convert.ToDouble(coord[0, 1]);
-            AnøB1 = Convert.ToDouble(coord[0, 0]);
-            BønB1 = Convert.ToDouble(coord[2, 1]);
-            BnøB1 = Convert.ToDouble(coord[2, 0]);
-            Øcenter = senterØ;
-            Ncenter = senterN;
-            diffRetning[0] = Retning(AønB1, AnøB1, BønB1, BnøB1, Øcenter, Ncenter); //for centrum til slutt.
+            AØ = Convert.ToDouble(coord[0, 1]);
+            AN = Convert.ToDouble(coord[0, 0]);
+            BØ = Convert.ToDouble(coord[2, 1]);
+            BN = Convert.ToDouble(coord[2, 0]);
+            diffRetning[0] = Retning(AØ, AN, BØ, BN, senterØ, senterN); //for centrum til slutt.
 
-            AønB1 = Convert.ToDouble(coord[0, 1]);
-            AnøB1 = Convert.ToDouble(coord[0, 0]);
-            BønB1 = Convert.ToDouble(coord[2, 1]);
-            BnøB1 = Convert.ToDouble(coord[2, 0]);
-            CønB1 = Convert.ToDouble(coord[1, 1]);
-            CnøB1 = Convert.ToDouble(coord[1, 0]);
-            diffRetning[1] = Retning(AønB1, AnøB1, BønB1, BnøB1, CønB1, CnøB1);//for svingeren til slutt.
+            AØ = Convert.ToDouble(coord[0, 1]);
+            AN = Convert.ToDouble(coord[0, 0]);
+            BØ = Convert.ToDouble(coord[2, 1]);
+            BN = Convert.ToDouble(coord[2, 0]);
+            CØ = Convert.ToDouble(coord[1, 1]);
+            CN = Convert.ToDouble(coord[1, 0]);
+            diffRetning[1] = Retning(AØ, AN, BØ, BN, CØ, CN);//for svingeren til slutt.
 
-            AønB1 = Convert.ToDouble(coord[1, 1]);
-            AnøB1 = Convert.ToDouble(coord[1, 0]);
-            BønB1 = Convert.ToDouble(senterØ);
-            BnøB1 = Convert.ToDouble(senterN);
-            CønB1 = Convert.ToDouble(coord[0, 1]);
-            CnøB1 = Convert.ToDouble(coord[0, 0]);
-            diffRetning[2] = Retning(AønB1, AnøB1, BønB1, BnøB1, CønB1, CnøB1);// for første koordinaten til slutt.
+            AØ = Convert.ToDouble(coord[1, 1]);
+            AN = Convert.ToDouble(coord[1, 0]);
+            BØ = senterØ;
+            BN = senterN;
+            CØ = Convert.ToDouble(coord[0, 1]);
+            CN = Convert.ToDouble(coord[0, 0]);
+            diffRetning[2] = Retning(AØ, AN, BØ, BN, CØ, CN);// for første koordinaten til slutt.
 
-            AønB1 = Convert.ToDouble(coord[1, 1]);
-            AnøB1 = Convert.ToDouble(coord[1, 0]);
-            BønB1 = Convert.ToDouble(senterØ);
-            BnøB1 = Convert.ToDouble(senterN);
-            CønB1 = Convert.ToDouble(coord[2, 1]);
-            CnøB1 = Convert.ToDouble(coord[2, 0]);
-            diffRetning[3] = Retning(AønB1, AnøB1, BønB1, BnøB1, CønB1, CnøB1);// For siste koordinaten til slutt
+            AØ = Convert.ToDouble(coord[1, 1]);
+            AN = Convert.ToDouble(coord[1, 0]);
+            BØ = senterØ;
+            BN = senterN;
+            CØ = Convert.ToDouble(coord[2, 1]);
+            CN = Convert.ToDouble(coord[2, 0]);
+            diffRetning[3] = Retning(AØ, AN, BØ, BN, CØ, CN);// For siste koordinaten til slutt
 
             return (diffRetning[0] != diffRetning[1] && diffRetning[2] != diffRetning[3]);
         }

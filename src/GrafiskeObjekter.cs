@@ -175,17 +175,17 @@ namespace SOSI_Redigering
         /// </summary>
          public static void NyttKart()
         {
-            string str1 = "&WIDTH=" + bredde.ToString() + "&HEIGHT=" + høyde.ToString();
+            string størrelse = "&WIDTH=" + bredde.ToString() + "&HEIGHT=" + høyde.ToString();
             string box = BeregnBox();
             
                 try
                 {
-                   string str2 = $"{"&REQUEST=GetMap&CRS=EPSG:"}{Database.WMSCRS}{"&FORMAT=image/png&SERVICE=WMS&LAYERS="}{WMSlag}{box}{str1}";
-                   using (WebResponse webresp = WebRequest.Create(WMStjeneste + str2).GetResponse())
+                   string forespørsel = $"&REQUEST=GetMap&CRS=EPSG:{Database.WMSCRS}&FORMAT=image/png&SERVICE=WMS&LAYERS={WMSlag}{box}{størrelse}";
+                   using (WebResponse webresp = WebRequest.Create(WMStjeneste + forespørsel).GetResponse())
                    {
-                       using (Stream str = webresp.GetResponseStream())
+                       using (Stream strøm = webresp.GetResponseStream())
                        {
-                           using (Image bilde = Image.FromStream(str)) //bildet kopieres, strømmen lukkes
+                           using (Image bilde = Image.FromStream(strøm)) //bildet kopieres, strømmen lukkes
                                kart = new Bitmap(bilde);
                        }
                    }
@@ -543,7 +543,7 @@ namespace SOSI_Redigering
             //sjekker om grensen for tegning av tekst har inntruffet
             if (tekstHøyde < 6) { return; }
 
-            Font font = new Font("Arial", (float)tekstHøyde);
+            Font font = new Font("Arial", tekstHøyde);
 
             //Løkken som loper gjennom de deklarerte objektene fra SOSI-filen
             for (int obj = 0; obj < Database.objTeller; obj++)
@@ -636,18 +636,18 @@ namespace SOSI_Redigering
         }
         public static void ZoomTilData()
         {
-            GeometriBeregninger Bereg = new GeometriBeregninger();
-            double[] dataInnhold = Bereg.FinnDataUtstrekning();
-            double bredde = dataInnhold[0] - dataInnhold[1];
-            double høyde = dataInnhold[2] - dataInnhold[3];
+            GeometriBeregninger beregn = new GeometriBeregninger();
+            double[] dataInnhold = beregn.FinnDataUtstrekning();
+            double utstrekningN = dataInnhold[0] - dataInnhold[1];
+            double utstrekningØ = dataInnhold[2] - dataInnhold[3];
 
-            if (bredde > høyde)
+            if (utstrekningN > utstrekningØ)
             {
-                GrafiskeObjekter.ZoomeTil(dataInnhold[0] - bredde / 2, dataInnhold[2] - høyde / 2, bredde);
+                GrafiskeObjekter.ZoomeTil(dataInnhold[0] - utstrekningN / 2, dataInnhold[2] - utstrekningØ / 2, utstrekningN);
             }
             else
             {
-                GrafiskeObjekter.ZoomeTil(dataInnhold[0] - bredde / 2, dataInnhold[2] - høyde / 2, høyde);
+                GrafiskeObjekter.ZoomeTil(dataInnhold[0] - utstrekningN / 2, dataInnhold[2] - utstrekningØ / 2, utstrekningØ);
             }
             if (kartAktivt) { NyttKart(); }
 
