@@ -58,13 +58,13 @@ namespace SOSI_Redigering
         {
             fil = new StreamReader(filnavn, System.Text.Encoding.GetEncoding("ISO-8859-1"));
             Stream strøm = fil.BaseStream;
-            double totalMängd = strøm.Length;
+            double totalMengde = strøm.Length;
 
             pAnt = 0;
             lAnt = 0;
             lPMaks = 0;
 
-            int lPÖkn = 0;
+            int lPTeller = 0;
             lin = false;
             while ((linje = fil.ReadLine()) != null)
             {
@@ -75,8 +75,8 @@ namespace SOSI_Redigering
                     {
                         pAnt++;
                         if (lin)
-                            lPÖkn++;
-                        progresjon.Report(0.4 * (strøm.Position / totalMängd));
+                            lPTeller++;
+                        progresjon.Report(0.4 * (strøm.Position / totalMengde));
                     }
                     else if (kol1 == "09")
                     {
@@ -88,8 +88,8 @@ namespace SOSI_Redigering
                         }
                         else if (stl == "99")
                         {
-                            lPMaks = Math.Max(lPMaks, lPÖkn);
-                            lPÖkn = 0;
+                            lPMaks = Math.Max(lPMaks, lPTeller);
+                            lPTeller = 0;
                             lin = false;
                         }
                     }
@@ -108,7 +108,7 @@ namespace SOSI_Redigering
 
             fil = new StreamReader(filnavn, System.Text.Encoding.GetEncoding("ISO-8859-1"));
             Stream strøm = fil.BaseStream;
-            double totalMängd = strøm.Length;
+            double totalMengde = strøm.Length;
 
             while ((linje = fil.ReadLine()) != null)
             {
@@ -130,7 +130,7 @@ namespace SOSI_Redigering
                             LeggTilPunkt();
                             Nullstill();
                         }
-                        progresjon.Report(0.4 + 0.6 * (strøm.Position / totalMängd));
+                        progresjon.Report(0.4 + 0.6 * (strøm.Position / totalMengde));
                     }
                     else if (kol1 == "09")
                     {
@@ -160,7 +160,7 @@ namespace SOSI_Redigering
             CRSDialog CRSValg = new CRSDialog();
             if (CRSValg.ShowDialog() == DialogResult.OK)
             {
-                int innCRSPGS = -1, UtCRSPGS = -1;
+                int innCRSIndeks = -1, utCRSIndeks = -1;
                 transInn = new KoordinatTransformasjoner();
                 transUt = new KoordinatTransformasjoner();
                 string inn = CRSValg.valgtCRS;
@@ -170,7 +170,7 @@ namespace SOSI_Redigering
                     if (transInn.CRSListe[i, 0] == inn) //Lagrer naverdier for transformasjon krevd
                     {
 
-                        innCRSPGS = i;
+                        innCRSIndeks = i;
                         CRSInn = transInn.CRSListe[i, 0];
                         if (CRSInn.Contains("UTM"))
                             transInn.ParamUTMTilGeodetisk(CRSInn);
@@ -180,7 +180,7 @@ namespace SOSI_Redigering
 
                     if (transUt.CRSListe[i, 1] == Database.koordSys)
                     {
-                        UtCRSPGS = i;
+                        utCRSIndeks = i;
                         CRSDB = transUt.CRSListe[i, 0];
                         if (CRSDB.Contains("UTM"))
                             transUt.ParamGeodetiskTilUTM(CRSDB);
@@ -189,7 +189,7 @@ namespace SOSI_Redigering
                     }
                 }
 
-                if (innCRSPGS != UtCRSPGS) //Må transformere
+                if (innCRSIndeks != utCRSIndeks) //Må transformere
                 {
                     transformere = true;
                 }

@@ -226,9 +226,9 @@ namespace SOSI_Redigering
         {
             return CRSVerdi(nr, 1, 0);
         }
-        public string NavnTilEPSG(string nr)
+        public string NavnTilEPSG(string navn)
         {
-            return CRSVerdi(nr, 0, 2);
+            return CRSVerdi(navn, 0, 2);
         }
         public string CRSVerdi(string verdi, int inn, int ut)
         {

@@ -14,10 +14,10 @@ namespace SOSI_Redigering
         Stream utStrøm;
         SaveFileDialog sfd;
         StreamWriter filSkriver;
-        double maxN = -1.7976931348623157E+308;
-        double maxØ = -1.7976931348623157E+308;
-        double minN = 1.7976931348623157E+308;
-        double minØ = 1.7976931348623157E+308;
+        double maxN = double.MinValue;
+        double maxØ = double.MinValue;
+        double minN = double.MaxValue;
+        double minØ = double.MaxValue;
         public void Lagre(IProgress<double> fremdrift)
         {
             string culture = Thread.CurrentThread.CurrentCulture.Name;
@@ -108,30 +108,30 @@ namespace SOSI_Redigering
         }
         void SkrivKoordinater(int i)
         {
-            string forrigeNamespace;
+            string forrigeKoordKode;
             if (Database.GeomObj[i].Coord[0, 2] == null)
             {
-                forrigeNamespace = "..NØ"; filSkriver.WriteLine(forrigeNamespace);
+                forrigeKoordKode = "..NØ"; filSkriver.WriteLine(forrigeKoordKode);
             }
             else
             {
-                forrigeNamespace = "..NØH"; filSkriver.WriteLine(forrigeNamespace);
+                forrigeKoordKode = "..NØH"; filSkriver.WriteLine(forrigeKoordKode);
             }
             int antall = Database.GeomObj[i].Coord.GetLength(0);
             for (int j = 0; j < antall; j++)
             {
-                string namespaceKode, nesteNamespace, utskriftsstreng;
+                string koordKode, nesteKoordKode, utskriftsstreng;
 
                 if (Database.GeomObj[i].Coord[j, 2] == null)
                 {
-                    namespaceKode = "..NØ";
+                    koordKode = "..NØ";
                 }
                 else
                 {
-                    namespaceKode = "..NØH";
+                    koordKode = "..NØH";
 
                 }
-                if (forrigeNamespace != namespaceKode) filSkriver.WriteLine(namespaceKode);
+                if (forrigeKoordKode != koordKode) filSkriver.WriteLine(koordKode);
 
                 utskriftsstreng = Convert.ToInt64(Math.Round(Convert.ToDouble(Database.GeomObj[i].Coord[j, 0]) / Database.enhet)).ToString()
                                   + " " + Convert.ToInt64(Math.Round(Convert.ToDouble(Database.GeomObj[i].Coord[j, 1]) / Database.enhet)).ToString();
@@ -140,18 +140,18 @@ namespace SOSI_Redigering
                 {
                     if (Database.GeomObj[i].Coord[j + 1, 2] == null)
                     {
-                        nesteNamespace = "..NØ";
+                        nesteKoordKode = "..NØ";
                     }
                     else
                     {
-                        nesteNamespace = "..NØH";
+                        nesteKoordKode = "..NØH";
                     }
-                    if (nesteNamespace != namespaceKode) utskriftsstreng += " ...KP 1";
+                    if (nesteKoordKode != koordKode) utskriftsstreng += " ...KP 1";
 
                 }
 
                 filSkriver.WriteLine(utskriftsstreng); utskriftsstreng = null;
-                forrigeNamespace = namespaceKode;
+                forrigeKoordKode = koordKode;
 
             }
         }

@@ -122,8 +122,8 @@ namespace SOSI_Redigering
                         if (!transformere)
                         {
                             // Lesing av koordinater
-                            coord[teller, 0] = (double)(origoN + Convert.ToDouble(linjeAr[0]) * enhet);
-                            coord[teller, 1] = (double)(origoØ + Convert.ToDouble(linjeAr[1]) * enhet);
+                            coord[teller, 0] = origoN + Convert.ToDouble(linjeAr[0]) * enhet;
+                            coord[teller, 1] = origoØ + Convert.ToDouble(linjeAr[1]) * enhet;
                         }
                         else
                         {
@@ -611,6 +611,6 @@ namespace SOSI_Redigering
     class Terrengmodell
     {
         public System.Collections.Generic.List<(int, int, int)> triangler;
-        public System.Collections.Generic.Dictionary<int, (double Øst, double Nord, double høyde)> punkt;
+        public System.Collections.Generic.Dictionary<int, (double Nord, double Øst, double høyde)> punkt;
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Security.Cryptography;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -207,7 +206,7 @@ namespace SOSI_Redigering
         }
         void HentKoord(XmlNode geometri)
         {
-            double?[] hjelpeReal = new double?[3];
+            double?[] forrigePunkt = new double?[3];
             int koordTeller = 0;
             foreach (XmlNode element in geometri.ChildNodes)
             {
@@ -220,21 +219,21 @@ namespace SOSI_Redigering
                             linjeAr = Regex.Split(child.InnerText.Trim(), "\\s+");
                             if (linjeAr.Length == 2)
                             {
-                                if (Convert.ToDouble(linjeAr[0], ci) != hjelpeReal[0] || Convert.ToDouble(linjeAr[1], ci) != hjelpeReal[1])
+                                if (Convert.ToDouble(linjeAr[0], ci) != forrigePunkt[0] || Convert.ToDouble(linjeAr[1], ci) != forrigePunkt[1])
                                 {
-                                    coord[koordTeller, 0] = hjelpeReal[0] = Convert.ToDouble(linjeAr[0], ci);
-                                    coord[koordTeller, 1] = hjelpeReal[1] = Convert.ToDouble(linjeAr[1], ci);
-                                    coord[koordTeller, 2] = hjelpeReal[2] = null;
+                                    coord[koordTeller, 0] = forrigePunkt[0] = Convert.ToDouble(linjeAr[0], ci);
+                                    coord[koordTeller, 1] = forrigePunkt[1] = Convert.ToDouble(linjeAr[1], ci);
+                                    coord[koordTeller, 2] = forrigePunkt[2] = null;
                                     koordTeller++;
                                 }
                             }
                             else
                             {
-                                if (Convert.ToDouble(linjeAr[0], ci) != hjelpeReal[0] || Convert.ToDouble(linjeAr[1], ci) != hjelpeReal[1] || Convert.ToDouble(linjeAr[2], ci) != hjelpeReal[2])
+                                if (Convert.ToDouble(linjeAr[0], ci) != forrigePunkt[0] || Convert.ToDouble(linjeAr[1], ci) != forrigePunkt[1] || Convert.ToDouble(linjeAr[2], ci) != forrigePunkt[2])
                                 {
-                                    coord[koordTeller, 0] = hjelpeReal[0] = Convert.ToDouble(linjeAr[0], ci);
-                                    coord[koordTeller, 1] = hjelpeReal[1] = Convert.ToDouble(linjeAr[1], ci);
-                                    coord[koordTeller, 2] = hjelpeReal[2] = Convert.ToDouble(linjeAr[2], ci);
+                                    coord[koordTeller, 0] = forrigePunkt[0] = Convert.ToDouble(linjeAr[0], ci);
+                                    coord[koordTeller, 1] = forrigePunkt[1] = Convert.ToDouble(linjeAr[1], ci);
+                                    coord[koordTeller, 2] = forrigePunkt[2] = Convert.ToDouble(linjeAr[2], ci);
                                     koordTeller++;
                                 }
                             }
@@ -250,21 +249,21 @@ namespace SOSI_Redigering
                             linjeAr = Regex.Split(child.InnerText.Trim(), "\\s+");
                             if (linjeAr.Length == 2)
                             {
-                                if (Convert.ToDouble(linjeAr[0], ci) != hjelpeReal[0] || Convert.ToDouble(linjeAr[1], ci) != hjelpeReal[1])
+                                if (Convert.ToDouble(linjeAr[0], ci) != forrigePunkt[0] || Convert.ToDouble(linjeAr[1], ci) != forrigePunkt[1])
                                 {
-                                    coord[koordTeller, 0] = hjelpeReal[0] = Convert.ToDouble(linjeAr[0], ci);
-                                    coord[koordTeller, 1] = hjelpeReal[1] = Convert.ToDouble(linjeAr[1], ci);
-                                    coord[koordTeller, 2] = hjelpeReal[2] = null;
+                                    coord[koordTeller, 0] = forrigePunkt[0] = Convert.ToDouble(linjeAr[0], ci);
+                                    coord[koordTeller, 1] = forrigePunkt[1] = Convert.ToDouble(linjeAr[1], ci);
+                                    coord[koordTeller, 2] = forrigePunkt[2] = null;
                                     koordTeller++;
                                 }
                             }
                             else
                             {
-                                if (Convert.ToDouble(linjeAr[0], ci) != hjelpeReal[0] || Convert.ToDouble(linjeAr[1], ci) != hjelpeReal[1] || Convert.ToDouble(linjeAr[2], ci) != hjelpeReal[2])
+                                if (Convert.ToDouble(linjeAr[0], ci) != forrigePunkt[0] || Convert.ToDouble(linjeAr[1], ci) != forrigePunkt[1] || Convert.ToDouble(linjeAr[2], ci) != forrigePunkt[2])
                                 {
-                                    coord[koordTeller, 0] = hjelpeReal[0] = Convert.ToDouble(linjeAr[0], ci);
-                                    coord[koordTeller, 1] = hjelpeReal[1] = Convert.ToDouble(linjeAr[1], ci);
-                                    coord[koordTeller, 2] = hjelpeReal[2] = Convert.ToDouble(linjeAr[2], ci);
+                                    coord[koordTeller, 0] = forrigePunkt[0] = Convert.ToDouble(linjeAr[0], ci);
+                                    coord[koordTeller, 1] = forrigePunkt[1] = Convert.ToDouble(linjeAr[1], ci);
+                                    coord[koordTeller, 2] = forrigePunkt[2] = Convert.ToDouble(linjeAr[2], ci);
                                     koordTeller++;
                                 }
                             }
@@ -274,9 +273,9 @@ namespace SOSI_Redigering
                             linjeAr = Regex.Split(child.InnerText.Trim(), "\\s+");
                             for (int i = 0; i < linjeAr.Length / 2; i++)
                             {
-                                coord[koordTeller, 0] = hjelpeReal[0] = Convert.ToDouble(linjeAr[i * 2], ci);
-                                coord[koordTeller, 1] = hjelpeReal[1] = Convert.ToDouble(linjeAr[i * 2 + 1], ci);
-                                coord[koordTeller, 2] = hjelpeReal[2] = null;
+                                coord[koordTeller, 0] = forrigePunkt[0] = Convert.ToDouble(linjeAr[i * 2], ci);
+                                coord[koordTeller, 1] = forrigePunkt[1] = Convert.ToDouble(linjeAr[i * 2 + 1], ci);
+                                coord[koordTeller, 2] = forrigePunkt[2] = null;
                                 koordTeller++;
                             }
                         }
@@ -285,9 +284,9 @@ namespace SOSI_Redigering
                             linjeAr = Regex.Split(child.InnerText.Trim(), "\\s+");
                             for (int i = 0; i < linjeAr.Length / 3; i++)
                             {
-                                coord[koordTeller, 0] = hjelpeReal[0] = Convert.ToDouble(linjeAr[i * 3], ci);
-                                coord[koordTeller, 1] = hjelpeReal[1] = Convert.ToDouble(linjeAr[i * 3 + 1], ci);
-                                coord[koordTeller, 2] = hjelpeReal[2] = Convert.ToDouble(linjeAr[i * 3 + 2], ci);
+                                coord[koordTeller, 0] = forrigePunkt[0] = Convert.ToDouble(linjeAr[i * 3], ci);
+                                coord[koordTeller, 1] = forrigePunkt[1] = Convert.ToDouble(linjeAr[i * 3 + 1], ci);
+                                coord[koordTeller, 2] = forrigePunkt[2] = Convert.ToDouble(linjeAr[i * 3 + 2], ci);
                                 koordTeller++;
                             }
                         }
