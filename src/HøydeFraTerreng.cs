@@ -22,13 +22,13 @@ namespace SOSI_Redigering
         private TextBox offsetTekst;
         private Label offsetMerk;
         private Button TerrHøydeKnapp;
-        private Label label1;
-        private Label label2;
+        private Label terrengMerk;
+        private Label plussMerk;
         private TextBox faktorTekst;
         private ComboBox EgenskapsVelger;
-        private Label label3;
-        private Label label4;
-        private Label label5;
+        private Label egenskapMerk;
+        private Label gangeMerk;
+        private Label faktorMerk;
 
         public HøydeFraTerreng(IProgress<double> fremdrift)
         {
@@ -105,7 +105,7 @@ namespace SOSI_Redigering
                 {
                     SjekkHøyder(obj);
                 }
-                progresjon.Report((double)obj / (double)Database.objTeller);
+                progresjon.Report((double)obj / Database.objTeller);
             }
         }
 
@@ -117,7 +117,7 @@ namespace SOSI_Redigering
                 {
                     SjekkHøyder(obj[i]);
                 }
-                progresjon.Report((double)i / (double)obj.Length);
+                progresjon.Report((double)i / obj.Length);
             }
         }
 
@@ -269,13 +269,13 @@ namespace SOSI_Redigering
             this.offsetTekst = new System.Windows.Forms.TextBox();
             this.offsetMerk = new System.Windows.Forms.Label();
             this.TerrHøydeKnapp = new System.Windows.Forms.Button();
-            this.label1 = new System.Windows.Forms.Label();
-            this.label2 = new System.Windows.Forms.Label();
+            this.terrengMerk = new System.Windows.Forms.Label();
+            this.plussMerk = new System.Windows.Forms.Label();
             this.faktorTekst = new System.Windows.Forms.TextBox();
             this.EgenskapsVelger = new System.Windows.Forms.ComboBox();
-            this.label3 = new System.Windows.Forms.Label();
-            this.label4 = new System.Windows.Forms.Label();
-            this.label5 = new System.Windows.Forms.Label();
+            this.egenskapMerk = new System.Windows.Forms.Label();
+            this.gangeMerk = new System.Windows.Forms.Label();
+            this.faktorMerk = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
             // offsetTekst
@@ -305,25 +305,25 @@ namespace SOSI_Redigering
             this.TerrHøydeKnapp.UseVisualStyleBackColor = true;
             this.TerrHøydeKnapp.MouseClick += new System.Windows.Forms.MouseEventHandler(this.HentUkjentKlikk);
             // 
-            // label1
+            // terrengMerk
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(3, 28);
-            this.label1.Margin = new System.Windows.Forms.Padding(1);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(53, 13);
-            this.label1.TabIndex = 3;
-            this.label1.Text = "Terreng +";
+            this.terrengMerk.AutoSize = true;
+            this.terrengMerk.Location = new System.Drawing.Point(3, 28);
+            this.terrengMerk.Margin = new System.Windows.Forms.Padding(1);
+            this.terrengMerk.Name = "terrengMerk";
+            this.terrengMerk.Size = new System.Drawing.Size(53, 13);
+            this.terrengMerk.TabIndex = 3;
+            this.terrengMerk.Text = "Terreng +";
             // 
-            // label2
+            // plussMerk
             // 
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(114, 28);
-            this.label2.Margin = new System.Windows.Forms.Padding(1);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(19, 13);
-            this.label2.TabIndex = 4;
-            this.label2.Text = " + ";
+            this.plussMerk.AutoSize = true;
+            this.plussMerk.Location = new System.Drawing.Point(114, 28);
+            this.plussMerk.Margin = new System.Windows.Forms.Padding(1);
+            this.plussMerk.Name = "plussMerk";
+            this.plussMerk.Size = new System.Drawing.Size(19, 13);
+            this.plussMerk.TabIndex = 4;
+            this.plussMerk.Text = " + ";
             // 
             // faktorTekst
             // 
@@ -343,46 +343,46 @@ namespace SOSI_Redigering
             this.EgenskapsVelger.TabIndex = 6;
             this.EgenskapsVelger.SelectedIndexChanged += new System.EventHandler(this.EgenskapValgt);
             // 
-            // label3
+            // egenskapMerk
             // 
-            this.label3.AutoSize = true;
-            this.label3.Location = new System.Drawing.Point(132, 9);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(55, 13);
-            this.label3.TabIndex = 7;
-            this.label3.Text = "Egenskap";
+            this.egenskapMerk.AutoSize = true;
+            this.egenskapMerk.Location = new System.Drawing.Point(132, 9);
+            this.egenskapMerk.Name = "egenskapMerk";
+            this.egenskapMerk.Size = new System.Drawing.Size(55, 13);
+            this.egenskapMerk.TabIndex = 7;
+            this.egenskapMerk.Text = "Egenskap";
             // 
-            // label4
+            // gangeMerk
             // 
-            this.label4.AutoSize = true;
-            this.label4.Location = new System.Drawing.Point(231, 28);
-            this.label4.Margin = new System.Windows.Forms.Padding(1);
-            this.label4.Name = "label4";
-            this.label4.Size = new System.Drawing.Size(17, 13);
-            this.label4.TabIndex = 8;
-            this.label4.Text = " * ";
+            this.gangeMerk.AutoSize = true;
+            this.gangeMerk.Location = new System.Drawing.Point(231, 28);
+            this.gangeMerk.Margin = new System.Windows.Forms.Padding(1);
+            this.gangeMerk.Name = "gangeMerk";
+            this.gangeMerk.Size = new System.Drawing.Size(17, 13);
+            this.gangeMerk.TabIndex = 8;
+            this.gangeMerk.Text = " * ";
             // 
-            // label5
+            // faktorMerk
             // 
-            this.label5.AutoSize = true;
-            this.label5.Location = new System.Drawing.Point(247, 9);
-            this.label5.Name = "label5";
-            this.label5.Size = new System.Drawing.Size(37, 13);
-            this.label5.TabIndex = 9;
-            this.label5.Text = "Faktor";
+            this.faktorMerk.AutoSize = true;
+            this.faktorMerk.Location = new System.Drawing.Point(247, 9);
+            this.faktorMerk.Name = "faktorMerk";
+            this.faktorMerk.Size = new System.Drawing.Size(37, 13);
+            this.faktorMerk.TabIndex = 9;
+            this.faktorMerk.Text = "Faktor";
             // 
             // HøydeFraTerreng
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(330, 104);
-            this.Controls.Add(this.label5);
-            this.Controls.Add(this.label4);
-            this.Controls.Add(this.label3);
+            this.Controls.Add(this.faktorMerk);
+            this.Controls.Add(this.gangeMerk);
+            this.Controls.Add(this.egenskapMerk);
             this.Controls.Add(this.EgenskapsVelger);
             this.Controls.Add(this.faktorTekst);
-            this.Controls.Add(this.label2);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.plussMerk);
+            this.Controls.Add(this.terrengMerk);
             this.Controls.Add(this.TerrHøydeKnapp);
             this.Controls.Add(this.offsetMerk);
             this.Controls.Add(this.offsetTekst);

@@ -23,8 +23,8 @@ namespace SOSI_Redigering
 		private System.Windows.Forms.Button StørreLikKnapp;
 		private System.Windows.Forms.Button MindreKnapp;
 		private System.Windows.Forms.Button ModuloKnapp;
-		private System.Windows.Forms.Label label1;
-		private System.Windows.Forms.Label label2;
+		private System.Windows.Forms.Label EgenskaperMerk;
+		private System.Windows.Forms.Label VerdierMerk;
 		private System.Windows.Forms.ListBox EgenskapsListe;
 		private System.Windows.Forms.ListBox VerdiListe;
 		private System.Windows.Forms.Button EllerKnapp;
@@ -207,8 +207,8 @@ namespace SOSI_Redigering
 			this.StørreLikKnapp = new System.Windows.Forms.Button();
 			this.MindreKnapp = new System.Windows.Forms.Button();
 			this.ModuloKnapp = new System.Windows.Forms.Button();
-			this.label1 = new System.Windows.Forms.Label();
-			this.label2 = new System.Windows.Forms.Label();
+			this.EgenskaperMerk = new System.Windows.Forms.Label();
+			this.VerdierMerk = new System.Windows.Forms.Label();
 			this.EgenskapsListe = new System.Windows.Forms.ListBox();
 			this.VerdiListe = new System.Windows.Forms.ListBox();
 			this.EllerKnapp = new System.Windows.Forms.Button();
@@ -294,22 +294,22 @@ namespace SOSI_Redigering
 			this.ModuloKnapp.Text = "%";
 			this.ModuloKnapp.UseVisualStyleBackColor = true;
 			this.ModuloKnapp.MouseClick += new System.Windows.Forms.MouseEventHandler(this.ModuloKlikk);
-			// label1
-			this.label1.AutoSize = true;
-			this.label1.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-			this.label1.Location = new System.Drawing.Point(12, 25);
-			this.label1.Name = "label1";
-			this.label1.Size = new System.Drawing.Size(82, 16);
-			this.label1.TabIndex = 11;
-			this.label1.Text = "Egenskaper";
-			// label2
-			this.label2.AutoSize = true;
-			this.label2.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-			this.label2.Location = new System.Drawing.Point(202, 25);
-			this.label2.Name = "label2";
-			this.label2.Size = new System.Drawing.Size(52, 16);
-			this.label2.TabIndex = 12;
-			this.label2.Text = "Verdier";
+			// EgenskaperMerk
+			this.EgenskaperMerk.AutoSize = true;
+			this.EgenskaperMerk.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.EgenskaperMerk.Location = new System.Drawing.Point(12, 25);
+			this.EgenskaperMerk.Name = "EgenskaperMerk";
+			this.EgenskaperMerk.Size = new System.Drawing.Size(82, 16);
+			this.EgenskaperMerk.TabIndex = 11;
+			this.EgenskaperMerk.Text = "Egenskaper";
+			// VerdierMerk
+			this.VerdierMerk.AutoSize = true;
+			this.VerdierMerk.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.VerdierMerk.Location = new System.Drawing.Point(202, 25);
+			this.VerdierMerk.Name = "VerdierMerk";
+			this.VerdierMerk.Size = new System.Drawing.Size(52, 16);
+			this.VerdierMerk.TabIndex = 12;
+			this.VerdierMerk.Text = "Verdier";
 			// EgenskapsListe
 			this.EgenskapsListe.FormattingEnabled = true;
 			this.EgenskapsListe.Location = new System.Drawing.Point(12, 45);
@@ -352,8 +352,8 @@ namespace SOSI_Redigering
 			this.Controls.Add(this.EllerKnapp);
 			this.Controls.Add(this.VerdiListe);
 			this.Controls.Add(this.EgenskapsListe);
-			this.Controls.Add(this.label2);
-			this.Controls.Add(this.label1);
+			this.Controls.Add(this.VerdierMerk);
+			this.Controls.Add(this.EgenskaperMerk);
 			this.Controls.Add(this.ModuloKnapp);
 			this.Controls.Add(this.MindreKnapp);
 			this.Controls.Add(this.StørreLikKnapp);
