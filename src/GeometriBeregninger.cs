@@ -843,7 +843,7 @@ namespace SOSI_Redigering
             bool tall = ErTall(delStreng[2]);
             int x = 0;
             //Going through all objects and checks if they've got EGS atributes and further if it contains given search criterias.
-            for (int i = 0; i < Database.objTeller; i++)//1.determine objects with EGS
+            for (int i = 0; i < Database.objTeller; i++)
             {
                 if (Database.GeomObj[i].Type != null && Database.GeomObj[i].Egs != null && SjekkKriterier(i, delStreng, tall))
                 {
@@ -872,7 +872,7 @@ namespace SOSI_Redigering
             bool tall = ErTall(delStreng[2]);
             int x = 0;
             //Going through all objects and checks if they've got EGS atributes and further if it contains given search criterias.
-            for (int i = 0; i < tidlUtvalg.Length; i++)//1.determine objects with EGS
+            for (int i = 0; i < tidlUtvalg.Length; i++)
             {
                 if (Database.GeomObj[tidlUtvalg[i]].Type != null && Database.GeomObj[tidlUtvalg[i]].Egs != null && SjekkKriterier(tidlUtvalg[i], delStreng, tall))
                 {

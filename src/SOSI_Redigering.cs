@@ -820,7 +820,7 @@ namespace SOSI_Redigering
             }
         }
         #endregion 
-        #region Nye knapper
+        #region Objektpanel
 
         /// <summary>
         /// Metoden for enkeltklikk på legg til rad-knappen (oppretter ny tom rad i koordinattabellen).
@@ -1198,7 +1198,7 @@ namespace SOSI_Redigering
             Tegneflate.Invalidate(); //tegneflaten oppdateres
         }
         #endregion
-        #region Verktøy 1
+        #region Verktøy
         /// <summary>
         /// Metoden for enkeltklikk på interpolasjons-knapp, i forms-skjemaet.
         /// </summary>
